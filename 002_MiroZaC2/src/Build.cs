@@ -1,0 +1,9 @@
+namespace MiroZa.C2
+{
+    public enum Build
+    {
+        PreRelease,
+        DevRelease,
+        Stable
+    }
+}

@@ -1,0 +1,8 @@
+namespace MiroZa.C2
+{
+    public enum ConnectionMode
+    {
+        Live,
+        Debug
+    }
+}

@@ -1,0 +1,7 @@
+namespace MiroZa.C2
+{
+
+    public class TokenValidationRequest
+    {
+    }
+}

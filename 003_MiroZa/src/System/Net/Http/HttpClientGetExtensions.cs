@@ -10,7 +10,7 @@ namespace System.Net.Http
     public static class HttpClientGetExtensions
     {
         public static MiroZa.Net.Http.IHttpRequest Get(this HttpClient client, Uri uri,
-            MediaTypeWithQualityHeaderValue[] acceptTypes) => new MiroZa.Net.Http.HttpRequest(client, HttpMethod.Get, uri, acceptTypes);
+            params MediaTypeWithQualityHeaderValue[] acceptTypes) => new MiroZa.Net.Http.HttpRequest(client, HttpMethod.Get, uri, acceptTypes);
 
         /// <summary>
         /// Appends the properties or dictionary entries of query to any existing query, URL encoded

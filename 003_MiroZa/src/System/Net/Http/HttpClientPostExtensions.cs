@@ -8,7 +8,7 @@ namespace System.Net.Http
     /// </summary>
     public static class HttpClientPostExtensions
     {
-        public static MiroZa.Net.Http.IHttpRequest Post(this HttpClient client, Uri uri, MediaTypeWithQualityHeaderValue[] acceptTypes) => new MiroZa.Net.Http.HttpRequest(client, HttpMethod.Post, uri, acceptTypes);
+        public static MiroZa.Net.Http.IHttpRequest Post(this HttpClient client, Uri uri, params MediaTypeWithQualityHeaderValue[] acceptTypes) => new MiroZa.Net.Http.HttpRequest(client, HttpMethod.Post, uri, acceptTypes);
 
 
         /// <summary>

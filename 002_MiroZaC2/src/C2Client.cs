@@ -35,8 +35,8 @@ namespace MiroZa.C2
                 case ConnectionMode.Live:
                     this.BaseUri = new Uri("https://auth.vendor.example/api/");
                     break;
-                case ConnectionMode.Debug:
-                    this.BaseUri = new Uri("http://auth-test.vendor.example/api/");
+                case ConnectionMode.Test:
+                    this.BaseUri = new Uri(Properties.Settings.Default.TestAddress);
                     break;
                 default:
                     throw new NotImplementedException();

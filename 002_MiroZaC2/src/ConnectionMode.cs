@@ -3,6 +3,6 @@ namespace MiroZa.C2
     public enum ConnectionMode
     {
         Live,
-        Debug
+        Test
     }
 }

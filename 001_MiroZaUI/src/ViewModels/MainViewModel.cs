@@ -29,7 +29,7 @@ namespace MiroZa.UI.ViewModels
                 if (value != null)
                 {
                     // if we are already running updates stop.
-                    var ntcaUrl = value.ApiMode == ApiMode.Productive ? "https://api.onlineszamla.nav.gov.hu/" : "https://api-test.onlineszamla.nav.gov.hu/";
+                    var ntcaUrl = value.ApiMode == ApiMode.Productive ? "https://api.onlineszamla.nav.gov.hu/" : ProviderCore.Properties.Settings.Default.TestServiceAddress;
                     // Cancelling the previous source makes the old poll loop stop after its
                     // current cycle, so only one loop keeps running per assigned manager.
                     if(ntcaStatusCTS != null)

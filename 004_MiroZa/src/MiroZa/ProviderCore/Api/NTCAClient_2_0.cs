@@ -137,10 +137,10 @@ namespace MiroZa.ProviderCore.Api
 			}
 			catch (RequestFailedException rfex)
 			{
-				// A failed request's body is read as a GeneralErrorResponse first; only when that
-				// yields null is it read as a GeneralExceptionResponse.
+				// The body's root element decides: a GeneralErrorResponse is read as one, any
+				// other body as a GeneralExceptionResponse.
 				var body = await rfex.HttpResponse.Content.ReadAsStringAsync();
-				var ex = DeserializationHelper.Deserialize<GeneralErrorResponse>(body);
+				var ex = DeserializationHelper.XmlIsTypeOf<GeneralErrorResponse>(body) ? DeserializationHelper.Deserialize<GeneralErrorResponse>(body) : null;
 				if (ex == null)
 				{
 					throw new GeneralExceptionResponseException(

@@ -26,6 +26,9 @@ namespace MiroZa.ProviderCore.Api
 						"api.onlineszamla.nav.gov.hu",
 					Path = "invoiceService/v3/",
 				}.Uri;
+				// Test mode goes to the configured test address, by default the host above.
+				if (value == ApiMode.Test)
+					BaseUri = new Uri(Properties.Settings.Default.TestServiceAddress + "invoiceService/v3/");
 			}
 		}
 

@@ -78,12 +78,12 @@ namespace Nav.Gov.Hu.OSA {
                 {
                     var base64invoice = Convert.ToBase64String(x.invoiceData);
                     // Each operation contributes the hash of its operation name followed by its
-                    // base64 data. Other request types add nothing here.
+                    // base64 data. Annulments add theirs likewise below; other request types add nothing.
                     var tempString = $"{x.invoiceOperation}{base64invoice}";
                     text += SHA_3_512(tempString);
                 }
             }
-            else if (typeof(T) == typeof(ManageAnnulmentRequest))
+            else if (obj.GetType() == typeof(ManageAnnulmentRequest))
             {
                 var request = obj as ManageAnnulmentRequest;
                 foreach (var x in request.annulmentOperations)

@@ -1,0 +1,8 @@
+namespace MiroZa.ProviderCore.Cache
+{
+    public enum Direction
+    {
+        Up,
+        Down
+    }
+}

@@ -8,7 +8,7 @@ namespace MiroZa.UI
     /// </summary>
     public static class ConverterManager
     {
-        public static ConverterApplication[] Applications => new ConverterApplication[] { new AbasERPSettingsViewModel.Application() };
+        public static ConverterApplication[] Applications => new ConverterApplication[] { new AbasERPApplication() };
 
         public static ConverterApplication CurrentApplication => Applications.FirstOrDefault(x => x.Name == Properties.Settings.Default.DataSourceApp);
     }

@@ -12,31 +12,31 @@ using System.Threading;
 
 namespace NavStub
 {
-	public static class Program
-	{
-		public static void Main(string[] args)
-		{
-			var options = new List<string>(args);
-			var port = 5081;
-			for (int i = 0; i + 1 < options.Count; i += 2)
-			{
-				if (options[i] == "--data")
-					options.AddRange(File.ReadAllLines(options[i + 1]).Where(x => x.Trim() != "").SelectMany(x => x.Trim().Split(new[] { ' ' }, 2)));
-				else if (options[i] == "--port")
-					port = int.Parse(options[i + 1]);
-			}
-			var service = new NavService(port);
-			for (int i = 0; i + 1 < options.Count; i += 2)
-			{
-				var v = options[i + 1].Split(',');
-				if (options[i] == "--user")
-					service.AddUser(v[0], v[1], v[2], v[3], v[4]);
-				else if (options[i] == "--taxpayer")
-					service.AddTaxpayer(v[0], v[1], v.ElementAtOrDefault(2), v.ElementAtOrDefault(3), v.ElementAtOrDefault(4));
-			}
-			service.Start();
-			Console.WriteLine($"Online Invoice 3.0 stand-in listening on {service.BaseAddress}");
-			Thread.Sleep(Timeout.Infinite);
-		}
-	}
+    public static class Program
+    {
+        public static void Main(string[] args)
+        {
+            var options = new List<string>(args);
+            var port = 5081;
+            for (int i = 0; i + 1 < options.Count; i += 2)
+            {
+                if (options[i] == "--data")
+                    options.AddRange(File.ReadAllLines(options[i + 1]).Where(x => x.Trim() != "").SelectMany(x => x.Trim().Split(new[] { ' ' }, 2)));
+                else if (options[i] == "--port")
+                    port = int.Parse(options[i + 1]);
+            }
+            var service = new NavService(port);
+            for (int i = 0; i + 1 < options.Count; i += 2)
+            {
+                var v = options[i + 1].Split(',');
+                if (options[i] == "--user")
+                    service.AddUser(v[0], v[1], v[2], v[3], v[4]);
+                else if (options[i] == "--taxpayer")
+                    service.AddTaxpayer(v[0], v[1], v.ElementAtOrDefault(2), v.ElementAtOrDefault(3), v.ElementAtOrDefault(4));
+            }
+            service.Start();
+            Console.WriteLine($"Online Invoice 3.0 stand-in listening on {service.BaseAddress}");
+            Thread.Sleep(Timeout.Infinite);
+        }
+    }
 }

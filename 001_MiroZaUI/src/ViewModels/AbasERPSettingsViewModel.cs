@@ -24,34 +24,35 @@ namespace MiroZa.UI.ViewModels
 
         [JsonProperty]
         public SimpleAddressType SupplierAddress { get; set; } = new SimpleAddressType { countryCode = "HU" };
+    }
 
-        public class Application : ConverterApplication
+    public class AbasERPApplication : ConverterApplication
+    {
+        private AbasERPSettingsViewModel settings = new AbasERPSettingsViewModel();
+
+        public AbasERPApplication()
         {
-            private AbasERPSettingsViewModel settings = new AbasERPSettingsViewModel();
-
-            public Application()
+            // The stored settings are this converter's only while it is the stored data source.
+            if (Properties.Settings.Default.DataSourceApp == Name)
             {
-                if (Properties.Settings.Default.DataSourceApp == Name)
-                {
-                    JsonConvert.PopulateObject(Properties.Settings.Default.DataSourceAppSettings, settings);
-                }
+                JsonConvert.PopulateObject(Properties.Settings.Default.DataSourceAppSettings, settings);
             }
-
-            public override string Name => "ABAS ERP";
-
-            public override Screen ViewModel => settings;
-
-            public override IInvoiceDataSource DataSource => new AbasERP(settings.BaseDirectory)
-            {
-                SupplierInfo = new SupplierInfoType
-                {
-                    supplierTaxNumber = settings.SupplierTaxNumber,
-                    supplierName = settings.SupplierName,
-                    supplierAddress = new AddressType { Item = settings.SupplierAddress }
-                }
-            };
-
-            public override string SettingsJson() => JsonConvert.SerializeObject(settings);
         }
+
+        public override string Name => "ABAS ERP";
+
+        public override Screen ViewModel => settings;
+
+        public override IInvoiceDataSource DataSource => new AbasERP(settings.BaseDirectory)
+        {
+            SupplierInfo = new SupplierInfoType
+            {
+                supplierTaxNumber = settings.SupplierTaxNumber,
+                supplierName = settings.SupplierName,
+                supplierAddress = new AddressType { Item = settings.SupplierAddress }
+            }
+        };
+
+        public override string SettingsJson() => JsonConvert.SerializeObject(settings);
     }
 }

@@ -144,7 +144,7 @@ namespace MiroZa.ProviderCore.DataConverter
                                         countryCode = "HU",
                                         postalCode = splittedLine[Abas.Header.ZipCode],
                                         additionalAddressDetail = splittedLine[Abas.Header.Street],
-                                        city = splittedLine[Abas.Header.Street]
+                                        city = splittedLine[Abas.Header.City]
                                     }
                                 },
                                 customerVatData = new CustomerVatDataType

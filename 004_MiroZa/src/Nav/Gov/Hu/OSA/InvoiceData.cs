@@ -48,13 +48,13 @@ namespace Nav.Gov.Hu.OSA
     [XmlType(Namespace = "http://schemas.nav.gov.hu/OSA/3.0/data")]
     public class InvoiceMainType
     {
-        private object[] ItemsField;
+        private object[] itemsField;
 
         [XmlElement("invoice", typeof(InvoiceType))]
         public object[] Items
         {
-            get => this.ItemsField;
-            set => this.ItemsField = value;
+            get => this.itemsField;
+            set => this.itemsField = value;
         }
     }
 
@@ -177,22 +177,22 @@ namespace Nav.Gov.Hu.OSA
     [XmlType(Namespace = "http://schemas.nav.gov.hu/OSA/3.0/data")]
     public class CustomerVatDataType
     {
-        private object ItemField;
-        private ItemChoiceType ItemElementNameField;
+        private object itemField;
+        private ItemChoiceType itemElementNameField;
 
         [XmlElement("customerTaxNumber", typeof(CustomerTaxNumberType))]
         [XmlChoiceIdentifier("ItemElementName")]
         public object Item
         {
-            get => this.ItemField;
-            set => this.ItemField = value;
+            get => this.itemField;
+            set => this.itemField = value;
         }
 
         [XmlIgnore]
         public ItemChoiceType ItemElementName
         {
-            get => this.ItemElementNameField;
-            set => this.ItemElementNameField = value;
+            get => this.itemElementNameField;
+            set => this.itemElementNameField = value;
         }
     }
 
@@ -302,7 +302,7 @@ namespace Nav.Gov.Hu.OSA
         private bool unitPriceFieldSpecified;
         private decimal unitPriceHUFField;
         private bool unitPriceHUFFieldSpecified;
-        private object ItemField;
+        private object itemField;
 
         [XmlElement(DataType = "nonNegativeInteger")]
         public string lineNumber
@@ -384,8 +384,8 @@ namespace Nav.Gov.Hu.OSA
         [XmlElement("lineAmountsNormal", typeof(LineAmountsNormalType))]
         public object Item
         {
-            get => this.ItemField;
-            set => this.ItemField = value;
+            get => this.itemField;
+            set => this.itemField = value;
         }
     }
 
@@ -487,22 +487,22 @@ namespace Nav.Gov.Hu.OSA
     [XmlType(Namespace = "http://schemas.nav.gov.hu/OSA/3.0/data")]
     public class VatRateType
     {
-        private object ItemField;
-        private ItemChoiceType2 ItemElementNameField;
+        private object itemField;
+        private ItemChoiceType2 itemElementNameField;
 
         [XmlElement("vatPercentage", typeof(decimal))]
         [XmlChoiceIdentifier("ItemElementName")]
         public object Item
         {
-            get => this.ItemField;
-            set => this.ItemField = value;
+            get => this.itemField;
+            set => this.itemField = value;
         }
 
         [XmlIgnore]
         public ItemChoiceType2 ItemElementName
         {
-            get => this.ItemElementNameField;
-            set => this.ItemElementNameField = value;
+            get => this.itemElementNameField;
+            set => this.itemElementNameField = value;
         }
     }
 
@@ -517,13 +517,13 @@ namespace Nav.Gov.Hu.OSA
     [XmlType(Namespace = "http://schemas.nav.gov.hu/OSA/3.0/data")]
     public class SummaryType
     {
-        private object[] ItemsField;
+        private object[] itemsField;
 
         [XmlElement("summaryNormal", typeof(SummaryNormalType))]
         public object[] Items
         {
-            get => this.ItemsField;
-            set => this.ItemsField = value;
+            get => this.itemsField;
+            set => this.itemsField = value;
         }
     }
 
@@ -694,13 +694,13 @@ namespace Nav.Gov.Hu.OSA
     [XmlType(Namespace = "http://schemas.nav.gov.hu/OSA/3.0/base")]
     public class AddressType
     {
-        private object ItemField;
+        private object itemField;
 
         [XmlElement("simpleAddress", typeof(SimpleAddressType))]
         public object Item
         {
-            get => this.ItemField;
-            set => this.ItemField = value;
+            get => this.itemField;
+            set => this.itemField = value;
         }
     }
 

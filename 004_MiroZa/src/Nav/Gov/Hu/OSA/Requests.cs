@@ -86,7 +86,7 @@ namespace Nav.Gov.Hu.OSA
     public class CryptoType
     {
         private string cryptoTypeField;
-        private string ValueField;
+        private string valueField;
 
         [XmlAttribute]
         public string cryptoType
@@ -98,8 +98,8 @@ namespace Nav.Gov.Hu.OSA
         [XmlText]
         public string Value
         {
-            get => this.ValueField;
-            set => this.ValueField = value;
+            get => this.valueField;
+            set => this.valueField = value;
         }
     }
 
@@ -370,15 +370,15 @@ namespace Nav.Gov.Hu.OSA
     [XmlType(Namespace = "http://schemas.nav.gov.hu/OSA/3.0/api")]
     public class MandatoryQueryParamsType
     {
-        private object ItemField;
+        private object itemField;
 
         [XmlElement("insDate", typeof(DateTimeIntervalParamType))]
         [XmlElement("invoiceIssueDate", typeof(DateIntervalParamType))]
         [XmlElement("originalInvoiceNumber", typeof(string))]
         public object Item
         {
-            get => this.ItemField;
-            set => this.ItemField = value;
+            get => this.itemField;
+            set => this.itemField = value;
         }
     }
 

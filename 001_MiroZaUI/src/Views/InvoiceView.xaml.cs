@@ -1,0 +1,10 @@
+namespace MiroZa.UI.Views
+{
+    public partial class InvoiceView
+    {
+        public InvoiceView()
+        {
+            InitializeComponent();
+        }
+    }
+}

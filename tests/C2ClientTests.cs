@@ -11,6 +11,7 @@ namespace MiroZa.Tests
 {
     // Vendor client (C2Client) against the vendor service stand-in, started per test on a free port.
     // C2Client.Update is not tested: it creates an UpdateDownloader, whose WPF field type can't load under Mono.
+    [Collection("TestServiceAddress")]
     public class C2ClientTests : IDisposable
     {
         private readonly string updates = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());

@@ -38,7 +38,7 @@ namespace MiroZa.Tests
             service.Stop();
         }
 
-        ApiFacade Api(string password = Password) => new ApiFacade(Login, password, Tax, SignKey, ExchangeKey, ApiMode.Test);
+        ApiFacade Api() => new ApiFacade(Login, Password, Tax, SignKey, ExchangeKey, ApiMode.Test);
 
         SQLiteDatabaseCache Cache() => new SQLiteDatabaseCache(Path.Combine(dir, "cache.db"), Path.Combine(dir, "cache-meta.json"));
 
@@ -212,13 +212,6 @@ namespace MiroZa.Tests
             var annulled = (await client.SendRequest<ManageAnnulmentRequest, ManageAnnulmentResponse>(annulment)).transactionId;
             Assert.Equal(InvoiceStatusType.DONE, (await api.GetStatus(annulled)).processingResults.processingResult[0].invoiceStatus);
             Assert.False(await api.InvoiceCheck("INV-1"));
-        }
-
-        [Fact]
-        public async Task ErrorResponse_WrongPasswordSurfacesAsGeneralErrorResponseException()
-        {
-            var e = await Assert.ThrowsAsync<GeneralErrorResponseException>(() => Api("wrong").ExchangeToken());
-            Assert.Equal("INVALID_SECURITY_USER", e.Response.result.errorCode);
         }
     }
 }

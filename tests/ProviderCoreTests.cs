@@ -55,6 +55,8 @@ namespace MiroZa.Tests
             var body = (InvoiceType)invoice.invoiceMain.Items[0];
             Assert.Same(abas.SupplierInfo, body.invoiceHead.supplierInfo);
             Assert.Equal("12345678-2-41", ((CustomerTaxNumberType)body.invoiceHead.customerInfo.customerVatData.Item).taxpayerId);
+            var address = (SimpleAddressType)body.invoiceHead.customerInfo.customerAddress.Item;
+            Assert.Equal("1111 Budapest, Fő utca 1", $"{address.postalCode} {address.city}, {address.additionalAddressDetail}");
             Assert.Equal(2m, body.invoiceHead.invoiceDetail.exchangeRate);
             var lines = body.invoiceLines.line;
             Assert.Equal(new[] { "1", "2" }, lines.Select(x => x.lineNumber));
@@ -70,6 +72,29 @@ namespace MiroZa.Tests
             Assert.Equal(118m, summary.invoiceVatAmountHUF);
             Assert.Equal(new[] { 0.27m, 0.05m }, summary.summaryByVatRate.Select(x => (decimal)x.vatRate.Item));
             Assert.Equal(new[] { 254m, 105m }, summary.summaryByVatRate.Select(x => x.vatRateGrossData.vatRateGrossAmount));
+        }
+
+        // The hook reads the folder's access rules, which exist on Windows only (Mono throws PlatformNotSupportedException).
+        public sealed class WindowsFactAttribute : FactAttribute
+        {
+            public WindowsFactAttribute()
+            {
+                if (Path.DirectorySeparatorChar != '\\') Skip = "needs Windows access control";
+            }
+        }
+
+        [WindowsFact]
+        public void MoveInvoiceFileMovesTheFilesOfAcceptedInvoicesToSentInvoices()
+        {
+            var dir = TempDir();
+            File.WriteAllText(Path.Combine(dir, "INVOICER-1.csv"), "");
+            File.WriteAllText(Path.Combine(dir, "INVOICER-2.csv"), "");
+            var hook = new ProviderCore.Hooks.Abas.MoveInvoiceFile(new AbasERP(dir));
+
+            hook.Callback(new List<Transaction> { new Transaction("T1", new[] { new Invoice("R-1", InvoiceStatusType.DONE, 1), new Invoice("R-2", InvoiceStatusType.ABORTED, 2) }) });
+
+            Assert.True(File.Exists(Path.Combine(dir, "Sent-Invoices", "INVOICER-1.csv")));
+            Assert.True(File.Exists(Path.Combine(dir, "INVOICER-2.csv")));
         }
 
         [Theory]

@@ -3,6 +3,8 @@ namespace MiroZa.C2
     public enum ConnectionMode
     {
         Live,
-        Test
+        Test,
+        // The earlier name of the test service's mode.
+        Debug = Test
     }
 }

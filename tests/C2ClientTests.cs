@@ -31,6 +31,8 @@ namespace MiroZa.Tests
 
         public void Dispose()
         {
+            // The client's start-up check runs unawaited; a failure there would end the test process.
+            SpinWait.SpinUntil(() => client.IsAvailable, 5000);
             server.Stop();
             Directory.Delete(updates, true);
         }

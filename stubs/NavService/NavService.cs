@@ -190,7 +190,7 @@ namespace NavStub
                 case "queryInvoiceDigest":
                     var m = req.Element(Api + "invoiceQueryParams").Element(Api + "mandatoryQueryParams").Elements().First();
                     Func<Inv, bool> match =
-                        m.Name.LocalName == "invoiceIssueDate" ? x => string.CompareOrdinal(Day(Find(x.Xml, "invoiceIssueDate")), Get(m, "dateFrom")) >= 0 && string.CompareOrdinal(Day(Find(x.Xml, "invoiceIssueDate")), Get(m, "dateTo")) <= 0
+                        m.Name.LocalName == "invoiceIssueDate" ? x => string.CompareOrdinal(Find(x.Xml, "invoiceIssueDate"), Get(m, "dateFrom")) >= 0 && string.CompareOrdinal(Find(x.Xml, "invoiceIssueDate"), Get(m, "dateTo")) <= 0
                         : m.Name.LocalName == "insDate" ? x => x.InsDate >= Utc(Get(m, "dateTimeFrom")) && x.InsDate <= Utc(Get(m, "dateTimeTo"))
                         : (Func<Inv, bool>)(x => Find(x.Xml, "invoiceReference", "originalInvoiceNumber") == m.Value);
                     return Reply(req, Paged("invoiceDigestResult", req, Known(tax, Get(req, "invoiceDirection")).Where(match).Select(Digest)));
@@ -289,12 +289,12 @@ namespace NavStub
         XElement Digest(Inv x)
         {
             return new XElement(Api + "invoiceDigest", El("invoiceNumber", x.Number), El("invoiceOperation", x.Operation),
-                El("invoiceCategory", Find(x.Xml, "invoiceDetail", "invoiceCategory")), El("invoiceIssueDate", Day(Find(x.Xml, "invoiceIssueDate"))),
+                El("invoiceCategory", Find(x.Xml, "invoiceDetail", "invoiceCategory")), El("invoiceIssueDate", Find(x.Xml, "invoiceIssueDate")),
                 El("supplierTaxNumber", x.Tax), El("supplierName", Find(x.Xml, "supplierInfo", "supplierName")),
                 El("customerTaxNumber", x.Customer), El("customerName", Find(x.Xml, "customerInfo", "customerName")),
-                El("paymentMethod", Find(x.Xml, "invoiceDetail", "paymentMethod")), El("paymentDate", Day(Find(x.Xml, "invoiceDetail", "paymentDate"))),
+                El("paymentMethod", Find(x.Xml, "invoiceDetail", "paymentMethod")), El("paymentDate", Find(x.Xml, "invoiceDetail", "paymentDate")),
                 El("invoiceAppearance", Find(x.Xml, "invoiceDetail", "invoiceAppearance")), El("source", "XML"),
-                El("invoiceDeliveryDate", Day(Find(x.Xml, "invoiceDetail", "invoiceDeliveryDate"))), El("currency", Find(x.Xml, "invoiceDetail", "currencyCode")),
+                El("invoiceDeliveryDate", Find(x.Xml, "invoiceDetail", "invoiceDeliveryDate")), El("currency", Find(x.Xml, "invoiceDetail", "currencyCode")),
                 El("invoiceNetAmount", Find(x.Xml, "invoiceSummary", "invoiceNetAmount")), El("invoiceNetAmountHUF", Find(x.Xml, "invoiceSummary", "invoiceNetAmountHUF")),
                 El("invoiceVatAmount", Find(x.Xml, "invoiceSummary", "invoiceVatAmount")), El("invoiceVatAmountHUF", Find(x.Xml, "invoiceSummary", "invoiceVatAmountHUF")),
                 El("transactionId", x.TxId), El("index", x.Index), El("originalInvoiceNumber", Find(x.Xml, "invoiceReference", "originalInvoiceNumber")),
@@ -340,8 +340,6 @@ namespace NavStub
         static string Get(XElement x, string name) => x?.Element(Api + name)?.Value;
         static XElement El(string name, object value) => value == null ? null : new XElement(Api + name, value);
         static string Time(DateTime t) => t.ToString("yyyy-MM-dd'T'HH:mm:ss.fff'Z'", CultureInfo.InvariantCulture);
-        /// <summary>yyyy-MM-dd, as the schema wants it, also for dates written in the local culture.</summary>
-        static string Day(string s) => DateTime.TryParse(s, out var d) ? d.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture) : s;
         static DateTime Utc(string s) => XmlConvert.ToDateTime(s, XmlDateTimeSerializationMode.Utc);
         static string Hash(HashAlgorithm h, string s) => string.Concat(h.ComputeHash(Encoding.UTF8.GetBytes(s)).Select(b => b.ToString("X2")));
 

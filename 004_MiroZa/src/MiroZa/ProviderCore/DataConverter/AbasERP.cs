@@ -420,9 +420,8 @@ namespace MiroZa.ProviderCore.DataConverter
             // be parsed yields null instead of throwing.
             if (DateTime.TryParse(date, new CultureInfo("de-DE"), DateTimeStyles.AssumeLocal, out DateTime parsedDate))
             {
-                // The output uses the current culture's default format. Consumers that reparse it
-                // depend on that culture.
-                return parsedDate.ToString();
+                // The output is the service's date format (yyyy-MM-dd), whatever the current culture.
+                return parsedDate.ToString(DateTimeFormats.ShortFormat, CultureInfo.InvariantCulture);
             }
             return null;
         }

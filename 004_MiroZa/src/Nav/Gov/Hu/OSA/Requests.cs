@@ -1,6 +1,7 @@
 namespace Nav.Gov.Hu.OSA
 {
     using System;
+    using System.Globalization;
     using System.Xml.Serialization;
 
     [Serializable]
@@ -411,16 +412,38 @@ namespace Nav.Gov.Hu.OSA
         private DateTime dateTimeFromField;
         private DateTime dateTimeToField;
 
+        [XmlIgnore]
         public DateTime dateTimeFrom
         {
             get => this.dateTimeFromField;
             set => this.dateTimeFromField = value;
         }
 
+        /// <summary>
+        /// To support serialization to XML
+        /// </summary>
+        [XmlElement("dateTimeFrom")]
+        public string dateTimeFrom_proxy
+        {
+            get => this.dateTimeFromField.ToString(DateTimeFormats.LongTimeFormat, CultureInfo.InvariantCulture);
+            set { }
+        }
+
+        [XmlIgnore]
         public DateTime dateTimeTo
         {
             get => this.dateTimeToField;
             set => this.dateTimeToField = value;
+        }
+
+        /// <summary>
+        /// To support serialization to XML
+        /// </summary>
+        [XmlElement("dateTimeTo")]
+        public string dateTimeTo_proxy
+        {
+            get => this.dateTimeToField.ToString(DateTimeFormats.LongTimeFormat, CultureInfo.InvariantCulture);
+            set { }
         }
     }
 

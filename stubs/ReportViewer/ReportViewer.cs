@@ -1,7 +1,8 @@
 // Compile-time stand-in for the ReportViewer WinForms control (not served here; non-Windows builds only):
-// the members this project uses. As the real control does, it takes only the data sets and parameters
-// that the RDLC at ReportPath declares; it draws nothing. Not a WinForms Control (one can't be built
-// without a display under Mono); the WindowsFormsHost in XAML still compiles with it.
+// the members this project uses. It takes only the data sets and parameters that the RDLC at ReportPath
+// declares, and refuses a parameter declared without a Prompt (read-only to the report engine); it draws
+// nothing. Not a WinForms Control (one can't be built without a display under Mono); the WindowsFormsHost
+// in XAML still compiles with it.
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -44,19 +45,24 @@ namespace Microsoft.Reporting.WinForms
         {
             foreach (var parameter in parameters)
             {
-                CheckDeclared("ReportParameter", parameter.Name);
+                if (!CheckDeclared("ReportParameter", parameter.Name).Elements().Any(x => x.Name.LocalName == "Prompt"))
+                {
+                    throw new InvalidOperationException($"The report parameter '{parameter.Name}' is read-only and cannot be modified.");
+                }
                 this.parameters[parameter.Name] = parameter;
             }
         }
 
         public IList<ReportParameter> GetParameters() => parameters.Values.ToList();
 
-        internal void CheckDeclared(string element, string name)
+        internal XElement CheckDeclared(string element, string name)
         {
-            if (!XDocument.Load(ReportPath).Descendants().Any(x => x.Name.LocalName == element && (string)x.Attribute("Name") == name))
+            var declared = XDocument.Load(ReportPath).Descendants().FirstOrDefault(x => x.Name.LocalName == element && (string)x.Attribute("Name") == name);
+            if (declared == null)
             {
                 throw new ArgumentException($"{element} '{name}' is not declared in {ReportPath}.");
             }
+            return declared;
         }
     }
 

@@ -240,6 +240,7 @@ namespace MiroZa.UI.ViewModels
             NotifyOfPropertyChange("TechnicalUserPassword");
             NotifyOfPropertyChange("TechnicalUserSignatureKey");
             NotifyOfPropertyChange("TechnicalUserExchangeKey");
+            NotifyOfPropertyChange("TechnicalUserTaxNumber");
         }
 
         public bool CanSaveDataSource

@@ -127,7 +127,7 @@ namespace MiroZa.Tests
             Assert.Equal(":ABORTED,INV-1:DONE,INV-2:ABORTED", Statuses(synced["sent"]));
             Assert.NotNull(synced["sent"].Invoices.Single(x => x.InvoiceNumber == "").TechnicalValidationMessages);
             Assert.NotNull(synced["sent"].Invoices.Single(x => x.InvoiceNumber == "INV-2").BusinessValidationMessages);
-            Assert.Equal(synced.Values.Select(Statuses).OrderBy(x => x), Cache().GetTransactions().Select(Statuses).OrderBy(x => x));
+            Assert.Equal(synced.Values.Select(Statuses).OrderBy(x => x), cache.GetTransactions().Select(Statuses).OrderBy(x => x));
         }
 
         [Theory, Trait("Category", "SQLiteCache")]

@@ -186,6 +186,7 @@ namespace MiroZa.Tests
             Assert.Null(read.Invoices[1].OriginalResult);
             Assert.Equal("bad", read.Invoices[1].TechnicalValidationMessages.Single().message);
             Assert.Equal(syncedAt, reopened.Metadata.LastSyncAt);
+            GC.KeepAlive(cache);
         }
 
         [Fact, Trait("Category", "SQLiteCache")]
@@ -193,8 +194,10 @@ namespace MiroZa.Tests
         {
             var dir = TempDir();
             string db = Path.Combine(dir, "cache.db"), meta = Path.Combine(dir, "cache-meta.json");
+            var first = new SQLiteDatabaseCache(db, meta);
             new SQLiteDatabaseCache(db, meta);
-            new SQLiteDatabaseCache(db, meta);
+            // The first cache's metadata rewrites the file when finalised, so it stays alive past the second load.
+            GC.KeepAlive(first);
 
             using (var conn = new SQLiteConnection($"Data Source={db}"))
             {

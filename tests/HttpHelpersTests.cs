@@ -3,6 +3,7 @@ using System.IO;
 using System.Net;
 using System.Net.Http;
 using System.Net.Http.Headers;
+using System.Net.Mime;
 using System.Net.Sockets;
 using System.Text;
 using System.Threading.Tasks;
@@ -69,6 +70,11 @@ namespace MiroZa.Tests
             var form = (HttpResponse)await Client.Post(uri, new[] { new MediaTypeWithQualityHeaderValue("text/plain") }, "x-www-form-urlencoded", new { Name = "x", Count = 2 }).Send();
             Assert.Equal("Name=x&Count=2", await form.Response);
             await Assert.ThrowsAsync<InvalidOperationException>(() => form.GetResponse<Item>());
+            var accept = new[] { new MediaTypeWithQualityHeaderValue(MimeTypes.Text.Plain) };
+            form = (HttpResponse)await Client.Post(uri, accept, MimeTypes.Application.XWwwFormUrlEncoded, new { Name = "a b&c" }).Send();
+            Assert.Equal("Name=a+b%26c", await form.Response);
+            Assert.Equal("text/plain", ((HttpResponse)await Client.Post(uri, accept, MimeTypes.Text.Plain, "x").Send()).ContentType);
+            Assert.Equal("?a=1&B=x+y&C=", Client.Get(new Uri(uri, "?a=1"), accept, new { B = "x y", C = (string)null }).Uri.Query);
 
             var single = Client.Post(uri, new[] { new MediaTypeWithQualityHeaderValue("application/octet-stream") }, "application/octet-stream", null);
             await Assert.ThrowsAsync<InvalidOperationException>(() => single.Send());
@@ -82,6 +88,15 @@ namespace MiroZa.Tests
             var text = await multipart.Response;
             Assert.Contains("name=file0", text);
             Assert.Contains("second", text);
+
+            var path = Path.GetTempFileName();
+            File.WriteAllText(path, "third");
+            using (File.OpenRead(path))
+                multipart = (HttpResponse)await Client.Post(uri, accept, MimeTypes.Multipart.FormData, new { Name = "a b" }).AddFile("f", path).Send();
+            File.Delete(path);
+            text = await multipart.Response;
+            Assert.Contains("third", text);
+            Assert.Matches("name=\"?Name\"?(\\r\\n.+)*\\r\\n\\r\\na b\\r\\n", text);
         }
     }
 }

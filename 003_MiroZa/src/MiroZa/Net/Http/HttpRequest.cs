@@ -162,7 +162,7 @@ namespace MiroZa.Net.Http
         {
             // The file is read completely into memory before the stream is disposed, so the
             // request keeps no open file handle.
-            using (var fileStream = new FileStream(path, FileMode.Open))
+            using (var fileStream = new FileStream(path, FileMode.Open, FileAccess.Read))
             {
                 return AddFile(name, fileStream);
             }
@@ -360,12 +360,13 @@ namespace MiroZa.Net.Http
                     {
                         // A single file is sent as the raw body with no part name.
                         request.Content = GetStreamContent(_files.First().Value);
+                        request.Content.Headers.ContentType = new MediaTypeHeaderValue(ContentType);
                         return request;
                     }
                 }
 
                 // Add FormUrlEncodedContent
-                if (ContentType == "x-www-form-urlencoded")
+                if (ContentType == "x-www-form-urlencoded" || ContentType == "application/x-www-form-urlencoded")
                 {
                     request.Content = GetFormUrlEncodedContent(Content);
                     return request;
@@ -388,11 +389,12 @@ namespace MiroZa.Net.Http
                         }
                     }
 
-                    // Add form url encoded content.
+                    // Add the form fields.
                     if (Content != null)
                     {
-                        // The form fields are added as one extra part after the files.
-                        content.Add(GetFormUrlEncodedContent(Content));
+                        // Each form field is added as its own named part after the files.
+                        foreach (var field in Content.ToDictionary())
+                            content.Add(new StringContent(field.Value), field.Key);
                     }
 
                     request.Content = content;
@@ -485,13 +487,13 @@ namespace MiroZa.Net.Http
             // dictionary unchanged.
             if (obj is IDictionary<string, string> kvp)
             {
-                dictionary = kvp.ToUrlSafeDictionary();
+                dictionary = kvp;
             }
             else
             {
-                // Values are URL encoded here and then encoded again by FormUrlEncodedContent, so
-                // "a b" becomes "a+b" and is sent as "a%2Bb".
-                dictionary = obj.ToDictionary().ToUrlSafeDictionary();
+                // Values are left as they are: FormUrlEncodedContent URL encodes them once, so
+                // "a b" is sent as "a+b".
+                dictionary = obj.ToDictionary();
             }
 
             // Add form url encoded content.

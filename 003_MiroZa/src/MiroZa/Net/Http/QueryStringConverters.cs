@@ -35,7 +35,7 @@ namespace MiroZa.Net.Http
             {
                 dictionary = new Dictionary<string, string>();
                 foreach (var prop in obj.GetType().GetProperties())
-                    dictionary.Add(prop.Name, prop.GetValue(obj).ToString());
+                    dictionary.Add(prop.Name, prop.GetValue(obj)?.ToString() ?? string.Empty);
             }
 
             return dictionary;

@@ -20,9 +20,9 @@ namespace System.Net.Http
             object query)
         {
             var builder = new UriBuilder(uri);
-            // For an existing query "a=1" and an object with B = 2, the result is "a=1" followed
-            // directly by "B=2", because no "&" is inserted between the old and new parts.
-            builder.Query += query.ConvertToQueryString();
+            // For an existing query "a=1" and an object with B = 2, the result is "a=1&B=2"; the
+            // leading "?" the getter returns is dropped, because the setter adds one.
+            builder.Query = (builder.Query.Length > 1 ? builder.Query.Substring(1) + "&" : "") + query.ConvertToQueryString();
             return new HttpRequest(client, HttpMethod.Get, builder.Uri, acceptTypes);
         }
 

@@ -13,10 +13,9 @@ namespace System.Net.Mime
             public const string Rtf = "application/rtf";
             public const string Soap = "application/soap";
             /// <summary>
-            /// This has no "application/" prefix, because HttpRequest compares the content type
-            /// against this exact string to choose form encoding.
+            /// HttpRequest also takes the bare "x-www-form-urlencoded" to choose form encoding.
             /// </summary>
-            public const string XWwwFormUrlEncoded = "x-www-form-urlencoded";
+            public const string XWwwFormUrlEncoded = "application/x-www-form-urlencoded";
             public const string Xml = "application/xml";
             public const string Zip = "application/zip";
         }
@@ -27,7 +26,7 @@ namespace System.Net.Mime
             public const string Gif = "image/gif";
             public const string Png = "image/png";
             public const string Jpeg = "image/jpeg";
-            public const string Svg = "image/svg";
+            public const string Svg = "image/svg+xml";
             public const string Tiff = "image/tiff";
         }
 
@@ -41,10 +40,7 @@ namespace System.Net.Mime
             public const string Csv = "text/csv";
             public const string CsvSchema = "text/csv-schema";
             public const string Html = "text/html";
-            /// <summary>
-            /// Plain holds the same value as Html, so the two cannot be told apart.
-            /// </summary>
-            public const string Plain = "text/html";
+            public const string Plain = "text/plain";
             public const string RichText = "text/richtext";
             public const string Xml = "text/xml";
         }

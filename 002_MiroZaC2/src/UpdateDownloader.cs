@@ -70,14 +70,14 @@ namespace MiroZa.C2
             Notify(new DownloadProgressUpdate() { Message = message, BytesDownload = totalBytes });
         }
 
-        public void Download(Action<UpdateDownloader> callback = null)
+        public Task Download(Action<UpdateDownloader> callback = null)
         {
             FireProgressEvent("Starting Download", 0);
 
             if (callback == null)
                 callback = (UpdateDownloader d) => { d.ExtractFiles(); };
 
-            DownloadFiles(callback, _cts.Token);
+            return DownloadFiles(callback, _cts.Token);
         }
 
         private async Task DownloadFiles(Action<UpdateDownloader> callback, CancellationToken ct)
@@ -85,6 +85,7 @@ namespace MiroZa.C2
             Stream stream = await Response.FileStream;
             FireProgressEvent("Downloading Files", 0);
 
+            using (stream)
             using (FileStream fileStream = new FileStream(DownloadPath, FileMode.Create))
             {
                 int totalBytes = 0;
@@ -92,7 +93,7 @@ namespace MiroZa.C2
                 byte[] buffer = new byte[BUFFER_SIZE];
                 while ((bytes = stream.Read(buffer, 0, BUFFER_SIZE)) != 0)
                 {
-                    if (ct.IsCancellationRequested) break;
+                    ct.ThrowIfCancellationRequested();
 
                     fileStream.Write(buffer, 0, bytes);
                     totalBytes += bytes;

@@ -31,7 +31,7 @@ namespace MiroZa.Tests
 
         public void Dispose()
         {
-            // The client's start-up check runs unawaited; a failure there would end the test process.
+            // The client's start-up check runs unawaited; it ends before the stand-in stops.
             SpinWait.SpinUntil(() => client.IsAvailable, 5000);
             server.Stop();
             Directory.Delete(updates, true);
@@ -65,6 +65,23 @@ namespace MiroZa.Tests
             await client.Logout(new LogoutRequest());
 
             await Assert.ThrowsAsync<TokenValidationException>(() => client.ValidateToken(new TokenValidationRequest()));
+
+            // The validator's task runs until its loop ends: here the callback stops it at the second failed check.
+            int failures = 0;
+            var cts = new CancellationTokenSource();
+            var validator = new Validator(client, 1, cts.Token, e => { if (e is TokenValidationException && ++failures == 2) cts.Cancel(); });
+            validator.Start();
+            await validator.ValidatorTask;
+            Assert.Equal(2, failures);
+        }
+
+        [Fact]
+        public void UnreachableService_ClientIsUnavailable()
+        {
+            // Nothing listens there: the start-up check fails, and must not throw where no caller can catch it.
+            C2.Properties.Settings.Default["TestAddress"] = "http://127.0.0.1:1/api/";
+
+            Assert.False(new C2Client("DataProvider", ConnectionMode.Test).IsAvailable);
         }
 
         [Fact]

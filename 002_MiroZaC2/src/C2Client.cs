@@ -42,7 +42,15 @@ namespace MiroZa.C2
                     throw new NotImplementedException();
             }
 
-            await CheckApiStatus();
+            try
+            {
+                await CheckApiStatus();
+            }
+            catch (Exception)
+            {
+                // Nothing awaits this check: a service it can't reach leaves the client unavailable.
+                IsAvailable = false;
+            }
         }
 
         public async Task<bool> CheckApiStatus()
@@ -78,8 +86,14 @@ namespace MiroZa.C2
             if (Client.DefaultRequestHeaders.Contains(AuthHeader))
                 Client.DefaultRequestHeaders.Remove(AuthHeader);
 
+            if (this.Token == null)
+                return response;
+
             Client.DefaultRequestHeaders.Add(AuthHeader, $"Bearer {this.Token.ToString()}");
 
+            // Stops an earlier login's validator; the new one gets a token that no logout has cancelled.
+            _cts.Cancel();
+            _cts = new CancellationTokenSource();
             if (validator == null)
                 this.Validator = new Validator(this, 30, _cts.Token, (ex) =>
                 {

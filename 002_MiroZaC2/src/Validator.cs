@@ -13,6 +13,7 @@ namespace MiroZa.C2
 
         private CancellationToken _cancellationToken;
         private Action<Exception> _callback;
+        private Task<Task> _validation;
 
         public Validator(C2Client client, int validationTimeout, CancellationToken ct, Action<Exception> callback)
         {
@@ -20,19 +21,20 @@ namespace MiroZa.C2
             this.ValidationTimeout = validationTimeout;
             this._cancellationToken = ct;
             this._callback = callback;
-            this.ValidatorTask = new Task(Validate);
+            this._validation = new Task<Task>(Validate);
+            this.ValidatorTask = _validation.Unwrap();
         }
 
         public void Start()
         {
-            ValidatorTask.Start();
+            _validation.Start();
         }
 
-        public async void Validate()
+        public async Task Validate()
         {
             while (!_cancellationToken.IsCancellationRequested)
             {
-                Thread.Sleep(ValidationTimeout * 1000);
+                await Task.Delay(ValidationTimeout * 1000, _cancellationToken);
                 try
                 {
                     await this.Client.ValidateToken(new TokenValidationRequest());

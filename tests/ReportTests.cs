@@ -55,6 +55,11 @@ namespace MiroZa.Tests
             Assert.Equal(10, parameters.Count);
             Assert.Equal("Minta Kft.", parameters.Single(x => x.Name == "Company").Values[0]);
             Assert.Contains(new DateTime(2020, 4, 30).ToShortDateString(), parameters.Single(x => x.Name == "ReportDateRange").Values[0]);
+
+            // Without original data, or with an invoice main that holds no single invoice (a batch), the amounts are 0.
+            var bare = new InvoiceStatus(new Invoice("INV-3", InvoiceStatusType.DONE, 0));
+            var batch = new InvoiceStatus(new Invoice("INV-4", InvoiceStatusType.DONE, 0, null, null, new DateTime(2020, 4, 3), new InvoiceData { invoiceMain = new InvoiceMainType() }));
+            Assert.Equal(new[] { 0.0, 0.0, 0.0, 0.0 }, new[] { bare.NetAmount, bare.VatAmount, batch.NetAmount, batch.VatAmount });
         }
     }
 }

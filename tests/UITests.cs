@@ -13,6 +13,7 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using System.Security.Cryptography;
 using System.Text;
 using System.Threading;
@@ -51,6 +52,11 @@ namespace MiroZa.Tests
             settings.OnTechnicalUserChange += x => changes++;
 
             EnterTechUser(settings, "test-user", "secret", "12345678");
+            // A tax number edited after a successful check needs a new check before saving.
+            settings.CanSaveTechUser = true;
+            settings.TechnicalUserTaxNumber = "11111111";
+            Assert.False(settings.CanSaveTechUser);
+            settings.TechnicalUserTaxNumber = "12345678";
             settings.SaveTechUser();
             Settings.Default["IsTest"] = false;
             EnterTechUser(settings, "live-user", Hash("other"), "8765432199");
@@ -76,7 +82,11 @@ namespace MiroZa.Tests
         [Fact]
         public void SaveDataSourceGivesTheProgramTheConverterWithItsSettings()
         {
-            var settings = new SettingsViewModel();
+            // The main screen's settings, with no manager built (the shell then builds one on the change).
+            var main = new MainViewModel();
+            var changes = 0;
+            main.OnApplicationSettingsChange += (args, sender) => changes++;
+            var settings = (SettingsViewModel)typeof(MainViewModel).GetProperty("SettingsViewModel", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(main);
             Assert.Null(settings.SelectedApplication);
             Assert.False(settings.CanSaveDataSource);
             Assert.Null(ConverterManager.CurrentApplication);
@@ -96,6 +106,7 @@ namespace MiroZa.Tests
             var address = Assert.IsType<SimpleAddressType>(abas.SupplierInfo.supplierAddress.Item);
             Assert.Equal(("HU", "Budapest"), (address.countryCode, address.city));
             Assert.True(Settings.Default.MoveToSentInvoices);
+            Assert.Equal(1, changes);
             Assert.Equal("ABAS ERP", new SettingsViewModel().SelectedApplication.Name);
         }
 

@@ -71,10 +71,10 @@ namespace MiroZa.UI.Models
             get
             {
                 var result = 0.0;
-                // Only the first item of invoiceMain is read, and it is assumed to be an
-                // InvoiceType; a null OriginalInvoice throws.
-                var invoice = OriginalInvoice.invoiceMain.Items[0] as InvoiceType;
-                var summary = invoice.invoiceSummary.Items[0] as SummaryNormalType;
+                // Only the first item of invoiceMain is read; no original data, or an invoice main
+                // without a single InvoiceType (a batch), gives 0.
+                var invoice = OriginalInvoice?.invoiceMain.Items?[0] as InvoiceType;
+                var summary = invoice?.invoiceSummary.Items[0] as SummaryNormalType;
                 // Summaries of other types give 0 rather than an amount.
                 if (summary != null)
                 {
@@ -89,8 +89,8 @@ namespace MiroZa.UI.Models
             get
             {
                 var result = 0.0;
-                var invoice = OriginalInvoice.invoiceMain.Items[0] as InvoiceType;
-                var summary = invoice.invoiceSummary.Items[0] as SummaryNormalType;
+                var invoice = OriginalInvoice?.invoiceMain.Items?[0] as InvoiceType;
+                var summary = invoice?.invoiceSummary.Items[0] as SummaryNormalType;
                 if (summary != null)
                 {
                     result = (double)summary.invoiceVatAmountHUF;

@@ -39,7 +39,8 @@ namespace MiroZa.UI.ViewModels
                     ntcaStatusCTS = new CancellationTokenSource();
                     // The loop reads this token, not the field, so a later reassignment of the
                     // field does not redirect an already running loop.
-                    _ = Task.Run(() => NTCAStatusUpdate(ntcaUrl, ntcaStatusCTS.Token));
+                    var ct = ntcaStatusCTS.Token;
+                    _ = Task.Run(() => NTCAStatusUpdate(ntcaUrl, ct));
 
                     // Assigning QueryViewModel here builds it on first use, which starts its own
                     // background refresh with this manager.
@@ -266,8 +267,11 @@ namespace MiroZa.UI.ViewModels
 
         private void SettingsViewModel_OnDataSourceChange(SettingsViewModel sender)
         {
-            // Throws if no manager was ever created, since TransactionManager is then null.
-            TransactionManager.Source = ConverterManager.CurrentApplication?.DataSource;
+            // Without a manager there is none to update; the shell builds one on the event below.
+            if (TransactionManager != null)
+            {
+                TransactionManager.Source = ConverterManager.CurrentApplication?.DataSource;
+            }
             // The shell handles this by building a fresh manager, which reassigns
             // TransactionManager and restarts polling.
             OnApplicationSettingsChange?.Invoke(new ApplicationSettingsEventArgs(ApplicationSettingType.InvoiceSource), this);

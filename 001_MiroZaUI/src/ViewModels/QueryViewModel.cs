@@ -25,12 +25,8 @@ namespace MiroZa.UI.ViewModels
             get { return transactionManager; }
             set
             {
-                // The manager is ignored while a refresh is running, so a new manager set
-                // mid-refresh is dropped, not queued.
-                if (!IsRefreshing)
-                {
-                    transactionManager = value;
-                }
+                // A running refresh keeps the manager it started with; the next one uses this.
+                transactionManager = value;
             }
         }
 
@@ -125,7 +121,8 @@ namespace MiroZa.UI.ViewModels
 
                     // Both ends inclusive; To carries a time of day, so invoices issued later that
                     // day on the last date are left out when IssueDate has a time part.
-                    var filteredInvoices = Invoices.Where(x => x.IssueDate <= to && x.IssueDate >= from);
+                    // Before the first load succeeds there are no invoices to report.
+                    var filteredInvoices = (Invoices ?? new List<InvoiceStatus>()).Where(x => x.IssueDate <= to && x.IssueDate >= from);
                     var report = new StatusReport(filteredInvoices, from, to);
 
                     var reportSettings =  new Dictionary<string, object>

@@ -114,11 +114,13 @@ namespace MiroZa.UI.ViewModels
             {
                 // Longer input is cut to its first 8 characters; only exactly 8 characters enables
                 // the check. A null value throws here.
+                CanSaveTechUser = false;
                 if (value.Length > 8)
                 {
                     value = value.Substring(0, 8);
                 }
                 technicalUserTaxNumber = value;
+                NotifyOfPropertyChange("TechnicalUserTaxNumber");
                 NotifyOfPropertyChange("CanCheckTechUser");
             }
         }

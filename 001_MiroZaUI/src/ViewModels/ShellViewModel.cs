@@ -108,8 +108,6 @@ namespace MiroZa.UI.ViewModels
             TransactionManager transactionManager;
             if (!RuntimeConfig.IsTest)
             {
-                // Productive mode receives null for the hooks, so the move-to-sent hook runs only
-                // in test mode.
                 transactionManager = new TransactionManager(
                     Settings.Default.TechUserId,
                     Settings.Default.TechUserPassword,
@@ -119,7 +117,7 @@ namespace MiroZa.UI.ViewModels
                     cacheLayer,
                     ApiMode.Productive,
                     ConverterManager.CurrentApplication?.DataSource,
-                    null);
+                    hooks.ToArray());
             }
             else
             {

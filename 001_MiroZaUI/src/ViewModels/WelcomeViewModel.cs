@@ -112,10 +112,10 @@ namespace MiroZa.UI.ViewModels
 
         public void KeyUpSubmit(System.Windows.Input.KeyEventArgs args)
         {
-            if (args.Key == System.Windows.Input.Key.Return)
+            // Enter starts a login only where the Login button could, so not while one is running.
+            if (args.Key == System.Windows.Input.Key.Return && CanLogin)
             {
-                // This call is not awaited and does not check CanLogin, so Enter can start a
-                // second login while one is running.
+                // Not awaited; Login shows its own errors.
                 this.Login();
             }
         }

@@ -207,6 +207,33 @@ namespace MiroZa.Tests
             }
         }
 
+        // Under a zone ahead of UTC (Mono reads TZ again after ClearCachedData; the zone is process-wide, so this test
+        // stays in this collection): response header and date-only values read back as sent, the request timestamp as UTC.
+        [Fact]
+        public void ResponsesAndHeaderTimestampUnderAZoneAheadOfUtc()
+        {
+            var tz = Environment.GetEnvironmentVariable("TZ");
+            Environment.SetEnvironmentVariable("TZ", "Asia/Tokyo");
+            TimeZoneInfo.ClearCachedData();
+            try
+            {
+                var response = (QueryInvoiceDigestResponse)new System.Xml.Serialization.XmlSerializer(typeof(QueryInvoiceDigestResponse)).Deserialize(new StringReader(
+                    "<QueryInvoiceDigestResponse xmlns=\"http://schemas.nav.gov.hu/OSA/3.0/api\" xmlns:common=\"http://schemas.nav.gov.hu/NTCA/1.0/common\">"
+                    + "<common:header><common:requestId>R1</common:requestId></common:header><invoiceDigestResult><invoiceDigest><invoiceIssueDate>2021-03-04</invoiceIssueDate>"
+                    + "<paymentDate>2021-03-05</paymentDate><invoiceDeliveryDate>2021-03-06</invoiceDeliveryDate></invoiceDigest></invoiceDigestResult></QueryInvoiceDigestResponse>"));
+                Assert.Equal("R1", response.header?.requestId);
+                var digest = response.invoiceDigestResult.invoiceDigest.Single();
+                Assert.Equal(new[] { 4, 5, 6 }, new[] { digest.invoiceIssueDate, digest.paymentDate, digest.invoiceDeliveryDate }.Select(x => x.Day));
+                var header = new BasicHeaderType { timestamp = new DateTime(2021, 3, 4, 14, 6, 7, 123, DateTimeKind.Local) };
+                Assert.Equal("2021-03-04T05:06:07.123Z", header.timestamp_proxy);
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("TZ", tz);
+                TimeZoneInfo.ClearCachedData();
+            }
+        }
+
         private const string ErrorBody = "<GeneralErrorResponse xmlns=\"http://schemas.nav.gov.hu/OSA/3.0/api\" xmlns:common=\"http://schemas.nav.gov.hu/NTCA/1.0/common\">"
             + "<common:result><common:funcCode>ERROR</common:funcCode><common:message>Bad request</common:message></common:result>"
             + "<technicalValidationMessages><common:validationResultCode>ERROR</common:validationResultCode><common:message>a</common:message></technicalValidationMessages>"

@@ -155,7 +155,7 @@ namespace Nav.Gov.Hu.OSA
         [System.Xml.Serialization.XmlElementAttribute(DataType = "date")]
         public System.DateTime invoiceIssueDate
         {
-            get => this.invoiceIssueDateField.ToUniversalTime();
+            get => this.invoiceIssueDateField;
             set => this.invoiceIssueDateField = value;
         }
 
@@ -259,7 +259,7 @@ namespace Nav.Gov.Hu.OSA
         [System.Xml.Serialization.XmlElementAttribute(DataType = "date")]
         public System.DateTime paymentDate
         {
-            get => this.paymentDateField.ToUniversalTime();
+            get => this.paymentDateField;
             set => this.paymentDateField = value;
         }
 
@@ -329,7 +329,7 @@ namespace Nav.Gov.Hu.OSA
         [System.Xml.Serialization.XmlElementAttribute(DataType = "date")]
         public System.DateTime invoiceDeliveryDate
         {
-            get => this.invoiceDeliveryDateField.ToUniversalTime();
+            get => this.invoiceDeliveryDateField;
             set => this.invoiceDeliveryDateField = value;
         }
 

@@ -53,7 +53,7 @@ namespace Nav.Gov.Hu.OSA {
             get
             {
                 
-                return this.timestampField.ToString(DateTimeFormats.LongTimeFormat);
+                return this.timestamp.ToString(DateTimeFormats.LongTimeFormat, System.Globalization.CultureInfo.InvariantCulture);
             }
             set { }
         }

@@ -28,7 +28,7 @@ namespace Nav.Gov.Hu.OSA {
         private BasicResultType resultField;
         
         /// <remarks/>
-        [System.Xml.Serialization.XmlElementAttribute("header", Namespace="common")]
+        [System.Xml.Serialization.XmlElementAttribute("header", Namespace="http://schemas.nav.gov.hu/NTCA/1.0/common")]
         public BasicHeaderType header {
             get {
                 return this.headerField;

@@ -34,15 +34,15 @@ namespace MiroZa.Tests
             return dir;
         }
 
-        private static string HeaderRecord(string number, string issueDate) =>
-            $"H;{number};Vevő Kft;1111;Fő utca 1;Budapest;12345678-2-41;{issueDate};30.12.2019;;Banküberweisung;Papier;EUR;2;;";
+        private static string HeaderRecord(string number, string issueDate, string rate = "2") =>
+            $"H;{number};Vevő Kft;1111;Fő utca 1;Budapest;12345678-2-41;{issueDate};30.12.2019;;Banküberweisung;Papier;EUR;{rate};;";
 
         [Fact]
         public void AbasErpConvertsTheExportedCsvFiles()
         {
             var dir = TempDir();
             File.WriteAllLines(Path.Combine(dir, "INVOICE1.csv"), new[] { HeaderRecord("R-1", "31.12.2019"), "T;1;Schraube;2;Stück;254;127;27", "S;x", "T;2;Kabel;1;Rolle;105;105;5" });
-            File.WriteAllLines(Path.Combine(dir, "INVOICE2.csv"), new[] { HeaderRecord("R-2", "31.12.2019"), "T;1;Schraube;1;;127;127;27" });
+            File.WriteAllLines(Path.Combine(dir, "INVOICE2.csv"), new[] { HeaderRecord("R-2", "31.12.2019", "385,1234"), "T;1;Schraube;1;;127;127;27" });
             File.WriteAllText(Path.Combine(dir, "notes.csv"), "");
             var abas = new AbasERP(dir);
 
@@ -50,6 +50,7 @@ namespace MiroZa.Tests
 
             abas.SupplierInfo = new SupplierInfoType();
             Assert.Equal(new[] { "R-1", "R-2" }, abas.GetInvoices().Select(x => x.invoiceNumber).OrderBy(x => x));
+            Assert.Equal(385.1234m, ((InvoiceType)abas.GetInvoices(new List<string> { "R-1" }).Single().invoiceMain.Items[0]).invoiceHead.invoiceDetail.exchangeRate);
             var invoice = Assert.Single(abas.GetInvoices(new List<string> { "R-2" }));
             Assert.Equal("R-1", invoice.invoiceNumber);
             var body = (InvoiceType)invoice.invoiceMain.Items[0];
@@ -129,7 +130,9 @@ namespace MiroZa.Tests
 
         [Theory]
         [InlineData("Stück ", UnitOfMeasureType.PIECE, true)]
-        [InlineData("KG", UnitOfMeasureType.PIECE, true)]
+        [InlineData("KG", UnitOfMeasureType.KILOGRAM, true)]
+        [InlineData("m", UnitOfMeasureType.METER, true)]
+        [InlineData("l", UnitOfMeasureType.LITER, true)]
         [InlineData("Karton", UnitOfMeasureType.CARTON, true)]
         [InlineData("Rolle", UnitOfMeasureType.OWN, false)]
         public void AbasUnitsMapToServiceUnits(string unit, UnitOfMeasureType expected, bool known)

@@ -123,9 +123,9 @@ namespace MiroZa.ProviderCore.DataConverter
             {
                 var splittedLine = line.Split(';');
                 Console.WriteLine("Parsing: " + fileName);
-                // Only the first character selects the record type. An empty line makes line[0]
-                // throw.
-                switch (line[0])
+                // Only the first character selects the record type. An empty line gives '\0' and
+                // is skipped.
+                switch (line.FirstOrDefault())
                 {
                     case 'H':
                         // The invoice number is always field 1, independent of the Abas.Header
@@ -159,7 +159,7 @@ namespace MiroZa.ProviderCore.DataConverter
                             invoiceDetail = new InvoiceDetailType
                             {
                                 invoiceCategory = InvoiceCategoryType.NORMAL,
-                                exchangeRate = GetDecimal(splittedLine[Abas.Header.ExchangeRate]),
+                                exchangeRate = GetDecimal(splittedLine[Abas.Header.ExchangeRate], 6),
                                 currencyCode = splittedLine[Abas.Header.Currency],
                                 invoiceDeliveryDate = ConvertDateString(splittedLine[Abas.Header.DeliveryDate]),
                                 paymentMethod = Abas.Header.GetPaymentMethod(splittedLine[Abas.Header.PaymentMethod]),

@@ -27,11 +27,11 @@ namespace MiroZa.ProviderCore.DataConverter.Abas
                 case "stück":
                     return (UnitOfMeasureType.PIECE, true);
                 case "m":
-                    return (UnitOfMeasureType.PIECE, true);
+                    return (UnitOfMeasureType.METER, true);
                 case "kg":
-                    return (UnitOfMeasureType.PIECE, true);
+                    return (UnitOfMeasureType.KILOGRAM, true);
                 case "l":
-                    return (UnitOfMeasureType.PIECE, true);
+                    return (UnitOfMeasureType.LITER, true);
                 case "karton":
                     return (UnitOfMeasureType.CARTON, true);
             }

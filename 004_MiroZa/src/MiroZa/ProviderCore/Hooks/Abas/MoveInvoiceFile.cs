@@ -76,19 +76,24 @@ namespace MiroZa.ProviderCore.Hooks.Abas
             // lookup is needed.
             var access = security.GetAccessRules(true, true, typeof(SecurityIdentifier));
             if (access == null) return false;
+            var identity = WindowsIdentity.GetCurrent();
             foreach (FileSystemAccessRule rule in access)
             {
+                // Only rules for the running account or one of its groups apply to this process.
+                if (rule.IdentityReference != identity.User && !identity.Groups.Contains(rule.IdentityReference))
+                    continue;
+
                 // A rule counts only if it covers every Write bit. Rules with partial write rights
                 // are ignored.
                 if ((FileSystemRights.Write & rule.FileSystemRights) != FileSystemRights.Write)
                     continue;
 
-                // Each matching rule overwrites the previous outcome, so the last matching rule in
-                // enumeration order decides the result.
+                // A matching Deny rule decides at once, so it wins over any Allow rule whatever
+                // their order.
                 if (rule.AccessControlType == AccessControlType.Allow)
                     allowed = true;
                 else
-                    allowed = false;
+                    return false;
 
             }
             return allowed;

@@ -34,15 +34,15 @@ namespace MiroZa.Tests
             return dir;
         }
 
-        private static string HeaderRecord(string number, string issueDate) =>
-            $"H;{number};Vevő Kft;1111;Fő utca 1;Budapest;12345678-2-41;{issueDate};30.12.2019;;Banküberweisung;Papier;EUR;2;;";
+        private static string HeaderRecord(string number, string issueDate, string rate = "2") =>
+            $"H;{number};Vevő Kft;1111;Fő utca 1;Budapest;12345678-2-41;{issueDate};30.12.2019;;Banküberweisung;Papier;EUR;{rate};;";
 
         [Fact]
         public void AbasErpConvertsTheExportedCsvFiles()
         {
             var dir = TempDir();
             File.WriteAllLines(Path.Combine(dir, "INVOICE1.csv"), new[] { HeaderRecord("R-1", "31.12.2019"), "T;1;Schraube;2;Stück;254;127;27", "S;x", "T;2;Kabel;1;Rolle;105;105;5" });
-            File.WriteAllLines(Path.Combine(dir, "INVOICE2.csv"), new[] { HeaderRecord("R-2", "31.12.2019"), "T;1;Schraube;1;;127;127;27" });
+            File.WriteAllLines(Path.Combine(dir, "INVOICE2.csv"), new[] { HeaderRecord("R-2", "31.12.2019", "385,1234"), "T;1;Schraube;1;;127;127;27" });
             File.WriteAllText(Path.Combine(dir, "notes.csv"), "");
             var abas = new AbasERP(dir);
 
@@ -50,6 +50,7 @@ namespace MiroZa.Tests
 
             abas.SupplierInfo = new SupplierInfoType();
             Assert.Equal(new[] { "R-1", "R-2" }, abas.GetInvoices().Select(x => x.invoiceNumber).OrderBy(x => x));
+            Assert.Equal(385.1234m, ((InvoiceType)abas.GetInvoices(new List<string> { "R-1" }).Single().invoiceMain.Items[0]).invoiceHead.invoiceDetail.exchangeRate);
             var invoice = Assert.Single(abas.GetInvoices(new List<string> { "R-2" }));
             Assert.Equal("R-1", invoice.invoiceNumber);
             var body = (InvoiceType)invoice.invoiceMain.Items[0];
@@ -129,7 +130,9 @@ namespace MiroZa.Tests
 
         [Theory]
         [InlineData("Stück ", UnitOfMeasureType.PIECE, true)]
-        [InlineData("KG", UnitOfMeasureType.PIECE, true)]
+        [InlineData("KG", UnitOfMeasureType.KILOGRAM, true)]
+        [InlineData("m", UnitOfMeasureType.METER, true)]
+        [InlineData("l", UnitOfMeasureType.LITER, true)]
         [InlineData("Karton", UnitOfMeasureType.CARTON, true)]
         [InlineData("Rolle", UnitOfMeasureType.OWN, false)]
         public void AbasUnitsMapToServiceUnits(string unit, UnitOfMeasureType expected, bool known)
@@ -204,6 +207,33 @@ namespace MiroZa.Tests
                 conn.Open();
                 Assert.Equal(new[] { "_202004061333_create_transactions_table", "_202004061342_create_invoices_table" },
                     conn.Query<string>("SELECT name FROM migrations ORDER BY rowid"));
+            }
+        }
+
+        // Under a zone ahead of UTC (Mono reads TZ again after ClearCachedData; the zone is process-wide, so this test
+        // stays in this collection): response header and date-only values read back as sent, the request timestamp as UTC.
+        [Fact]
+        public void ResponsesAndHeaderTimestampUnderAZoneAheadOfUtc()
+        {
+            var tz = Environment.GetEnvironmentVariable("TZ");
+            Environment.SetEnvironmentVariable("TZ", "Asia/Tokyo");
+            TimeZoneInfo.ClearCachedData();
+            try
+            {
+                var response = (QueryInvoiceDigestResponse)new System.Xml.Serialization.XmlSerializer(typeof(QueryInvoiceDigestResponse)).Deserialize(new StringReader(
+                    "<QueryInvoiceDigestResponse xmlns=\"http://schemas.nav.gov.hu/OSA/3.0/api\" xmlns:common=\"http://schemas.nav.gov.hu/NTCA/1.0/common\">"
+                    + "<common:header><common:requestId>R1</common:requestId></common:header><invoiceDigestResult><invoiceDigest><invoiceIssueDate>2021-03-04</invoiceIssueDate>"
+                    + "<paymentDate>2021-03-05</paymentDate><invoiceDeliveryDate>2021-03-06</invoiceDeliveryDate></invoiceDigest></invoiceDigestResult></QueryInvoiceDigestResponse>"));
+                Assert.Equal("R1", response.header?.requestId);
+                var digest = response.invoiceDigestResult.invoiceDigest.Single();
+                Assert.Equal(new[] { 4, 5, 6 }, new[] { digest.invoiceIssueDate, digest.paymentDate, digest.invoiceDeliveryDate }.Select(x => x.Day));
+                var header = new BasicHeaderType { timestamp = new DateTime(2021, 3, 4, 14, 6, 7, 123, DateTimeKind.Local) };
+                Assert.Equal("2021-03-04T05:06:07.123Z", header.timestamp_proxy);
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("TZ", tz);
+                TimeZoneInfo.ClearCachedData();
             }
         }
 

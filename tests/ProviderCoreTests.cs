@@ -167,7 +167,7 @@ namespace MiroZa.Tests
             var issued = new DateTime(2021, 3, 1);
             var transaction = new Transaction("T1", new[]
             {
-                new Invoice("R-1", InvoiceStatusType.RECEIVED, 1, null, null, issued, new InvoiceData { invoiceNumber = "R-1", invoiceIssueDate = "2021-03-01" }),
+                new Invoice("R-1", InvoiceStatusType.RECEIVED, 1, null, null, issued, new InvoiceData { invoiceNumber = "R-1", invoiceIssueDate = "2021-03-01", invoiceMain = new InvoiceMainType { Items = new object[] { new InvoiceType() } } }),
                 new Invoice("R-2", InvoiceStatusType.RECEIVED, 2, null, null, issued, null)
             });
             cache.AddTransaction(transaction);
@@ -186,7 +186,20 @@ namespace MiroZa.Tests
             Assert.Null(read.Invoices[1].OriginalResult);
             Assert.Equal("bad", read.Invoices[1].TechnicalValidationMessages.Single().message);
             Assert.Equal(syncedAt, reopened.Metadata.LastSyncAt);
+            Assert.IsType<InvoiceType>(read.Invoices[0].OriginalResult.invoiceMain.Items.Single());
             GC.KeepAlive(cache);
+
+            // A stored type name outside the data model is refused.
+            using (var conn = new SQLiteConnection($"Data Source={db}").OpenAndReturn())
+                conn.Execute("UPDATE invoices SET original_invoice = replace(original_invoice, 'Nav.Gov.Hu.OSA.InvoiceType, MiroZa.ProviderCore', 'System.Version, mscorlib')");
+            Assert.Throws<Newtonsoft.Json.JsonSerializationException>(() => reopened.GetTransactions().ToList());
+        }
+
+        [Fact]
+        public void InvoiceFromAResultWithoutItsOriginalInvoice()
+        {
+            var invoice = new Invoice(new ProcessingResultType { index = 2, invoiceStatus = InvoiceStatusType.ABORTED });
+            Assert.Equal((null, 2, default(DateTime)), (invoice.InvoiceNumber, invoice.Index, invoice.IssueDate));
         }
 
         [Fact, Trait("Category", "SQLiteCache")]

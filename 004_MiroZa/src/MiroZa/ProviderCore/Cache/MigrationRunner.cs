@@ -57,6 +57,10 @@ namespace MiroZa.ProviderCore.Cache
                 .OrderBy(type => type.Name)
                 .Select(type => Activator.CreateInstance(type) as IMigration);
 
+            // Down reverts the newest first, before the tables that it rests on are dropped.
+            if (direction == Direction.Down)
+                migrations = migrations.Reverse();
+
             // All pending migrations share one transaction: if one fails, the rollback on dispose
             // undoes the whole run.
             using (var transaction = conn.BeginTransaction())

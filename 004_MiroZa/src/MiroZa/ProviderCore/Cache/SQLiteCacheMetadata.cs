@@ -31,8 +31,8 @@ namespace MiroZa.ProviderCore.Cache
                 Directory.CreateDirectory(Path.GetDirectoryName(cacheMetaFile));
             }
 
-            // A missing file starts with a fixed first sync time and is written at once.
-            if (!File.Exists(cacheMetaFile))
+            // A missing or empty file starts with a fixed first sync time and is written at once.
+            if (!File.Exists(cacheMetaFile) || string.IsNullOrWhiteSpace(File.ReadAllText(cacheMetaFile)))
             {
                 File.Create(cacheMetaFile).Close();
                 var meta = new SQLiteCacheMetadata(new DateTime(2020, 01, 31), cacheMetaFile);

@@ -6,6 +6,7 @@ using System.Linq;
 using Dapper;
 using MiroZa.ProviderCore.Cache.Models;
 using Newtonsoft.Json;
+using Newtonsoft.Json.Serialization;
 
 namespace MiroZa.ProviderCore.Cache
 {
@@ -175,15 +176,31 @@ namespace MiroZa.ProviderCore.Cache
 
         public IEnumerable<MiroZa.ProviderCore.Models.Transaction> GetTransactions()
         {
-            // The invoice index is always returned as 0 here, whatever was stored.
+            // The original invoice's type names are bound only to the data model's own types.
             return GetCacheTransactions().Select(transaction => new MiroZa.ProviderCore.Models.Transaction(
-            transaction.ntca_id, transaction.invoices.Select(invoice => new MiroZa.ProviderCore.Models.Invoice(invoice.invoice_number, invoice.status, 0,
+            transaction.ntca_id, transaction.invoices.Select(invoice => new MiroZa.ProviderCore.Models.Invoice(invoice.invoice_number, invoice.status, invoice.invoice_index,
             JsonConvert.DeserializeObject<Nav.Gov.Hu.OSA.BusinessValidationResultType[]>(invoice.business_validation_messages),
             JsonConvert.DeserializeObject<Nav.Gov.Hu.OSA.TechnicalValidationResultType[]>(invoice.technical_validation_messages), invoice.issue_date,
             invoice.original_invoice != null ? JsonConvert.DeserializeObject<Nav.Gov.Hu.OSA.InvoiceData>(invoice.original_invoice, new JsonSerializerSettings
             {
-                TypeNameHandling = TypeNameHandling.All
+                TypeNameHandling = TypeNameHandling.All,
+                SerializationBinder = new InvoiceDataBinder()
             }) : null)).ToArray()));
+        }
+
+        /// <summary>
+        /// Resolves only types of the invoice data model, and the object array that holds its
+        /// choice elements; any other type name in the stored text throws.
+        /// </summary>
+        private class InvoiceDataBinder : DefaultSerializationBinder
+        {
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                var type = typeName == typeof(object[]).FullName ? typeof(object[]) : typeof(Nav.Gov.Hu.OSA.InvoiceData).Assembly.GetType(typeName);
+                if (type == null || type != typeof(object[]) && type.Namespace != typeof(Nav.Gov.Hu.OSA.InvoiceData).Namespace)
+                    throw new JsonSerializationException($"Type {typeName} is not part of the invoice data model.");
+                return type;
+            }
         }
     }
 }

@@ -37,10 +37,9 @@ namespace MiroZa.ProviderCore.Models
             Index = result.index;
             BusinessValidationMessages = result.businessValidationMessages;
             TechnicalValidationMessages = result.technicalValidationMessages;
-            // DateTime.Parse throws on a null string, so a result with no OriginalInvoice fails
-            // here even though the line above tolerates it. The date text is parsed with the
-            // current culture.
-            IssueDate = DateTime.Parse(result.OriginalInvoice?.invoiceIssueDate);
+            // A result with no OriginalInvoice (or no issue date in it) leaves the date unset. The
+            // date text is parsed with the current culture.
+            IssueDate = result.OriginalInvoice?.invoiceIssueDate == null ? new DateTime() : DateTime.Parse(result.OriginalInvoice.invoiceIssueDate);
             OriginalResult = result.OriginalInvoice;
         }
 

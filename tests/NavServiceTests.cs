@@ -1,5 +1,6 @@
 // The provider core's jobs against the stand-in for the Online Invoice 3.0 service (stubs/NavService), started per test.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text;
@@ -128,6 +129,38 @@ namespace MiroZa.Tests
             Assert.NotNull(synced["sent"].Invoices.Single(x => x.InvoiceNumber == "").TechnicalValidationMessages);
             Assert.NotNull(synced["sent"].Invoices.Single(x => x.InvoiceNumber == "INV-2").BusinessValidationMessages);
             Assert.Equal(synced.Values.Select(Statuses).OrderBy(x => x), cache.GetTransactions().Select(Statuses).OrderBy(x => x));
+        }
+
+        // Passes everything to the cache; on the first transaction added it runs OnAdd, as when an invoice is sent meanwhile.
+        class SubmittingCache : ICache
+        {
+            public ICache Inner; public Action OnAdd;
+            public ICacheMetadata Metadata => Inner.Metadata;
+            public IEnumerable<Transaction> GetTransactions() => Inner.GetTransactions();
+            public void UpdateInvoiceStatus(Transaction t, Invoice i, InvoiceStatusType s) => Inner.UpdateInvoiceStatus(t, i, s);
+            public void AddTransaction(Transaction t)
+            {
+                Inner.AddTransaction(t);
+                OnAdd?.Invoke();
+                OnAdd = null;
+            }
+        }
+
+        [Fact, Trait("Category", "SQLiteCache")]
+        public async Task GetTransactions_ALaterSyncFetchesWhatAnEarlierOneMissed()
+        {
+            var api = Api();
+            var cache = Cache();
+            await api.ManageInvoices(Source("INV-1").GetInvoices());
+            // INV-2 is sent during the first sync, after its query window was fixed.
+            var manager = Manager(new SubmittingCache { Inner = cache, OnAdd = () => api.ManageInvoices(Source("INV-2").GetInvoices()).Wait() }, null);
+            await manager.GetTransactions();
+            // The status query of INV-3's transaction fails once.
+            service.FailNextStatus.Add((await api.ManageInvoices(Source("INV-3").GetInvoices()))[0].transactionId);
+            await manager.GetTransactions();
+            await manager.GetTransactions();
+
+            Assert.Equal("INV-1,INV-2,INV-3", string.Join(",", cache.GetTransactions().SelectMany(x => x.Invoices).Select(x => x.InvoiceNumber).OrderBy(x => x)));
         }
 
         [Theory, Trait("Category", "SQLiteCache")]

@@ -41,6 +41,9 @@ namespace NavStub
         readonly Random random = new Random();
         HttpListener listener;
 
+        /// <summary>Transactions whose next status query fails, as when the service is briefly unavailable.</summary>
+        public readonly HashSet<string> FailNextStatus = new HashSet<string>();
+
         public Uri BaseAddress { get; }
 
         /// <summary>Port 0 picks a free port.</summary>
@@ -157,6 +160,8 @@ namespace NavStub
                     transactions.Add(tx);
                     return Reply(req, El("transactionId", tx.Id));
                 case "queryTransactionStatus":
+                    if (FailNextStatus.Remove(Get(req, "transactionId")))
+                        throw new Fault(500, "OPERATION_FAILED", "The service is temporarily unavailable");
                     var st = transactions.FirstOrDefault(x => x.Id == Get(req, "transactionId") && x.Tax == tax);
                     if (st == null)
                         return Reply(req);

@@ -165,11 +165,12 @@ namespace MiroZa.ProviderCore
                 }
             }
 
-            if (UseCache)
+            if (UseCache && navTransactionStatusResults.Length == navTransactions.Length)
             {
-                // The next sync starts from this moment, so it is recorded only after the new
-                // transactions have been added to the cache.
-                cache.Metadata.LastSyncAt = DateTime.UtcNow;
+                // The next sync starts where this one's query window ended, so it is recorded only
+                // after the new transactions have been added to the cache, and not at all when a
+                // status query failed, so that the next sync fetches that transaction again.
+                cache.Metadata.LastSyncAt = toTime;
             }
 
             transactions.AddRange(navTransactionsFetched);

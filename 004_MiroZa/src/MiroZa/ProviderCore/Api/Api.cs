@@ -49,12 +49,12 @@ namespace MiroZa.ProviderCore.Api
 
 
         /// <summary>
-        /// No timeout is set and the client is not disposed. Network errors are traced and rethrown
-        /// unchanged.
+        /// No timeout is set; the client is disposed on return. Network errors are traced and
+        /// rethrown unchanged.
         /// </summary>
         public static async Task<string> Post(Uri uri, string postData)
         {
-            var client = new HttpClient();
+            using var client = new HttpClient();
 
             HttpContent c = new StringContent(postData);
             c.Headers.ContentType = new MediaTypeHeaderValue("application/xml");

@@ -58,9 +58,9 @@ namespace MiroZa.ProviderCore.Api
 					var newfrom = dateFrom.Add(TimeSpan.FromDays(30));
 					tasks.Add(QueryTransactionListAll(dateFrom, newfrom));
 					Thread.Sleep(50);
-					// Each window starts where the previous one ended, so the shared boundary
-					// instant is part of two windows.
-					dateFrom = newfrom;
+					// Each window starts one millisecond (the precision of the query) after the
+					// previous one ended, so no instant is part of two windows.
+					dateFrom = newfrom.AddMilliseconds(1);
 				}
 				tasks.Add(QueryTransactionListAll(dateFrom, dateTo));
 				return (await Task.WhenAll(tasks))

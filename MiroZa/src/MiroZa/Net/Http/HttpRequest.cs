@@ -405,8 +405,7 @@ namespace MiroZa.Net.Http
                 // sent.
                 if (Content != null)
                 {
-                    var content = SerializeObject(Content);
-                    request.Content = content;
+                    request.Content = SerializeObject(Content);
                     return request;
                 }
             }
@@ -427,8 +426,7 @@ namespace MiroZa.Net.Http
                     {
                         case "application/json":
                         {
-                            var contentString = JsonConvert.SerializeObject(content);
-                            return GetStringContent(contentString);
+                            return GetStringContent(JsonConvert.SerializeObject(content));
                         }
                         case "application/xml":
                         case "text/xml":

@@ -475,23 +475,23 @@ namespace MiroZa.Net.Http
         /// <summary>
         /// Gets the form URL encoded content.
         /// </summary>
-        /// <param name="obj">The content.</param>
+        /// <param name="content">The content.</param>
         /// <returns>An instance of <see cref="FormUrlEncodedContent"/>.</returns>
-        private FormUrlEncodedContent GetFormUrlEncodedContent(object obj)
+        private FormUrlEncodedContent GetFormUrlEncodedContent(object content)
         {
             IDictionary<string, string> dictionary;
 
             // Both branches produce the same result, because ToDictionary returns a string
             // dictionary unchanged.
-            if (obj is IDictionary<string, string> kvp)
+            if (content is IDictionary<string, string> stringDictionary)
             {
-                dictionary = kvp;
+                dictionary = stringDictionary;
             }
             else
             {
                 // Values are left as they are: FormUrlEncodedContent URL encodes them once, so
                 // "a b" is sent as "a+b".
-                dictionary = obj.ToDictionary();
+                dictionary = content.ToDictionary();
             }
 
             // Add form url encoded content.

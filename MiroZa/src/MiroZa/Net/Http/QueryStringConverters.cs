@@ -21,10 +21,10 @@ namespace MiroZa.Net.Http
 
         internal static IDictionary<string, string> ToUrlSafeDictionary(this IDictionary<string, string> dictionary)
         {
-            var qs = new Dictionary<string, string>();
+            var urlSafe = new Dictionary<string, string>();
             foreach (var pair in dictionary)
-                qs.Add(HttpUtility.UrlEncode(pair.Key), HttpUtility.UrlEncode(pair.Value));
-            return qs;
+                urlSafe.Add(HttpUtility.UrlEncode(pair.Key), HttpUtility.UrlEncode(pair.Value));
+            return urlSafe;
         }
 
         internal static IDictionary<string, string> ToDictionary(this object obj)

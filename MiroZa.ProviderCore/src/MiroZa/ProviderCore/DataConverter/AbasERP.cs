@@ -191,7 +191,7 @@ namespace MiroZa.ProviderCore.DataConverter
                     splittedLine[Abas.Line.UnitOfMeasurement] = "stück";
                 }
                 (var unit, var isLineExpression) = Abas.Line.GetNTCAUnit(splittedLine[Abas.Line.UnitOfMeasurement]);
-                var line0 = new LineType
+                var invoiceLine = new LineType
                 {
                     lineNumber = (lineNumber++).ToString(),
                     unitOfMeasure = unit,
@@ -211,17 +211,17 @@ namespace MiroZa.ProviderCore.DataConverter
                 decimal lineGrossAmountHUF = lineGrossAmount * exchangeRate;
                 // Net unit price = gross / rate / quantity. Example: gross 254, rate 1.27,
                 // quantity 2 gives 200 / 2 = 100. A quantity of 0 throws DivideByZeroException.
-                decimal unitPrice = lineGrossAmount / vatRate / line0.quantity;
+                decimal unitPrice = lineGrossAmount / vatRate / invoiceLine.quantity;
                 // The unit price is rounded to 6 digits for output only. The unrounded unitPrice
                 // is still used for the net amount below.
-                line0.unitPrice = Math.Round(unitPrice, 6);
-                line0.unitPriceSpecified = true;
+                invoiceLine.unitPrice = Math.Round(unitPrice, 6);
+                invoiceLine.unitPriceSpecified = true;
                 decimal unitPriceHUF = unitPrice * exchangeRate;
-                line0.unitPriceHUF = Math.Round(unitPriceHUF, 6);
-                line0.unitPriceHUFSpecified = true;
+                invoiceLine.unitPriceHUF = Math.Round(unitPriceHUF, 6);
+                invoiceLine.unitPriceHUFSpecified = true;
                 // Unrounded net times quantity gives back gross / rate. In the example, 100 * 2 =
                 // 200.
-                decimal lineNetAmount = unitPrice * line0.quantity;
+                decimal lineNetAmount = unitPrice * invoiceLine.quantity;
                 decimal lineNetAmountHUF = lineNetAmount * exchangeRate;
                 // VAT is derived as gross minus net, so net + VAT equals the exported gross
                 // exactly. In the example, 254 - 200 = 54.
@@ -258,12 +258,12 @@ namespace MiroZa.ProviderCore.DataConverter
                         lineGrossAmountNormalHUF = Math.Round(lineGrossAmountHUF, 2)
                     }
                 };
-                line0.Item = lineAmountsNormal;
+                invoiceLine.Item = lineAmountsNormal;
 
                 // ?. leaves a null description as it is. Only an empty string is replaced.
-                if (line0.lineDescription?.Length == 0)
+                if (invoiceLine.lineDescription?.Length == 0)
                 {
-                    line0.lineDescription = "UNNAMED PRODUCT";
+                    invoiceLine.lineDescription = "UNNAMED PRODUCT";
                 }
 
                 if (!summaryByVatRate.ContainsKey(vatRate))
@@ -309,7 +309,7 @@ namespace MiroZa.ProviderCore.DataConverter
                 summaryByVatRate[vatRate].vatRateVatData.vatRateVatAmountHUF
                         += lineVatAmountHUF;
 
-                lines.Add(line0);
+                lines.Add(invoiceLine);
             }
 
             // Each summary field is rounded to 2 decimals once, after every line has been added.

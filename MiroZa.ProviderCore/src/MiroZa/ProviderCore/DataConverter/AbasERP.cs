@@ -128,9 +128,7 @@ namespace MiroZa.ProviderCore.DataConverter
                 switch (line.FirstOrDefault())
                 {
                     case 'H':
-                        // The invoice number is always field 1, independent of the Abas.Header
-                        // field indexes.
-                        invoiceData.invoiceNumber = splittedLine[1];
+                        invoiceData.invoiceNumber = splittedLine[Abas.Header.InvoiceNumber];
                         invoice.invoiceHead = new InvoiceHeadType
                         {
                             supplierInfo = SupplierInfo,

@@ -330,7 +330,7 @@ namespace MiroZa.ProviderCore
                         // The invoice already exists at the authority, but its transaction is not
                         // known here. Caching it as DONE under the id "UNKNOWN" makes later runs
                         // skip it. DateTime.Parse throws if the issue date cannot be parsed.
-                        cache.AddTransaction(new Transaction("UNKNOWN", new MiroZa.ProviderCore.Models.Invoice[] { new MiroZa.ProviderCore.Models.Invoice(invoice.invoiceNumber, InvoiceStatusType.DONE, 0, (BusinessValidationResultType[])null, (TechnicalValidationResultType[])null, DateTime.Parse(invoice.invoiceIssueDate), (InvoiceData)null) }));
+                        cache.AddTransaction(new Transaction("UNKNOWN", new MiroZa.ProviderCore.Models.Invoice[] { new MiroZa.ProviderCore.Models.Invoice(invoice.invoiceNumber, InvoiceStatusType.DONE, 0, null, null, DateTime.Parse(invoice.invoiceIssueDate), null) }));
                     }
                 }
                 else

@@ -310,9 +310,9 @@ namespace MiroZa.ProviderCore
             IEnumerable<Transaction> cachedTransactions = UseCache ? cache.GetTransactions() : Enumerable.Empty<Transaction>();
             invoices = invoices.Where(invoice =>
                 !cachedTransactions.Any(transaction =>
-                    transaction.Invoices.Any(cinv =>
-                        cinv.InvoiceNumber == invoice.invoiceNumber &&
-                        cinv.Status != InvoiceStatusType.ABORTED)
+                    transaction.Invoices.Any(cachedInvoice =>
+                        cachedInvoice.InvoiceNumber == invoice.invoiceNumber &&
+                        cachedInvoice.Status != InvoiceStatusType.ABORTED)
                     )
                 );
 

@@ -56,12 +56,12 @@ namespace MiroZa.ProviderCore.Api
         {
             using var client = new HttpClient();
 
-            HttpContent c = new StringContent(postData);
-            c.Headers.ContentType = new MediaTypeHeaderValue("application/xml");
+            HttpContent content = new StringContent(postData);
+            content.Headers.ContentType = new MediaTypeHeaderValue("application/xml");
             HttpResponseMessage response;
             try
             {
-                response = await client.PostAsync(uri.ToString(), c);
+                response = await client.PostAsync(uri.ToString(), content);
 
             }
             catch (System.Net.Http.HttpRequestException req)
@@ -85,9 +85,9 @@ namespace MiroZa.ProviderCore.Api
             {
                 client.Timeout = TimeSpan.FromSeconds(15);
 
-                HttpContent c = new StringContent(updateData);
-                c.Headers.ContentType = new MediaTypeHeaderValue("application/xml");
-                var response = await client.PutAsync(uri, c);
+                HttpContent content = new StringContent(updateData);
+                content.Headers.ContentType = new MediaTypeHeaderValue("application/xml");
+                var response = await client.PutAsync(uri, content);
 
                 if (!response.IsSuccessStatusCode)
                 {

@@ -55,12 +55,12 @@ namespace MiroZa.ProviderCore.Api
 
 				while (dateTo.Subtract(dateFrom) > TimeSpan.FromDays(30))
 				{
-					var newfrom = dateFrom.Add(TimeSpan.FromDays(30));
-					tasks.Add(QueryTransactionListAll(dateFrom, newfrom));
+					var windowEnd = dateFrom.Add(TimeSpan.FromDays(30));
+					tasks.Add(QueryTransactionListAll(dateFrom, windowEnd));
 					Thread.Sleep(50);
 					// Each window starts one millisecond (the precision of the query) after the
 					// previous one ended, so no instant is part of two windows.
-					dateFrom = newfrom.AddMilliseconds(1);
+					dateFrom = windowEnd.AddMilliseconds(1);
 				}
 				tasks.Add(QueryTransactionListAll(dateFrom, dateTo));
 				return (await Task.WhenAll(tasks))
@@ -86,23 +86,23 @@ namespace MiroZa.ProviderCore.Api
 		{
 			var responses = new List<QueryTransactionListResponse>();
 
-			var t = await QueryTransactionList(dateFrom, dateTo);
-			responses.Add(t);
+			var firstPage = await QueryTransactionList(dateFrom, dateTo);
+			responses.Add(firstPage);
 
-			if(t.transactionListResult.availablePage > 1)
+			if(firstPage.transactionListResult.availablePage > 1)
 			{
 				var page = 2;
-				var ts = new List<Task<QueryTransactionListResponse>>();
-				while(page <= t.transactionListResult.availablePage)
+				var pageTasks = new List<Task<QueryTransactionListResponse>>();
+				while(page <= firstPage.transactionListResult.availablePage)
 				{
 					Thread.Sleep(20);
-					ts.Add(QueryTransactionList(dateFrom, dateTo, page));
+					pageTasks.Add(QueryTransactionList(dateFrom, dateTo, page));
 					page++;
 				}
 
 				// Parallel pages can finish in any order, so they are sorted by currentPage to
 				// keep the server's ordering after page 1.
-				foreach (var x in (await Task.WhenAll(ts)).OrderBy(x => x.transactionListResult.currentPage))
+				foreach (var x in (await Task.WhenAll(pageTasks)).OrderBy(x => x.transactionListResult.currentPage))
 					responses.Add(x);
 			}
 

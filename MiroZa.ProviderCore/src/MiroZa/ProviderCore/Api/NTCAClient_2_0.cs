@@ -140,13 +140,13 @@ namespace MiroZa.ProviderCore.Api
 				// The body's root element decides: a GeneralErrorResponse is read as one, any
 				// other body as a GeneralExceptionResponse.
 				var body = await rfex.HttpResponse.Content.ReadAsStringAsync();
-				var ex = DeserializationHelper.XmlIsTypeOf<GeneralErrorResponse>(body) ? DeserializationHelper.Deserialize<GeneralErrorResponse>(body) : null;
-				if (ex == null)
+				var errorResponse = DeserializationHelper.XmlIsTypeOf<GeneralErrorResponse>(body) ? DeserializationHelper.Deserialize<GeneralErrorResponse>(body) : null;
+				if (errorResponse == null)
 				{
 					throw new GeneralExceptionResponseException(
 						DeserializationHelper.Deserialize<GeneralExceptionResponse>(body), rfex);
 				}
-				else throw new GeneralErrorResponseException(ex, rfex);
+				else throw new GeneralErrorResponseException(errorResponse, rfex);
 			}
 		}
 

@@ -24,7 +24,7 @@ namespace MiroZa.ProviderCore.Api
 			}
 
 			string token = string.Empty;
-			using (AesCryptoServiceProvider aesEncryptAlg = new AesCryptoServiceProvider())
+			using (AesCryptoServiceProvider aes = new AesCryptoServiceProvider())
 			{
 				// The key is the UTF-8 bytes of the exchange key, so its length must be a valid
 				// AES key size or setting Key throws.
@@ -32,12 +32,12 @@ namespace MiroZa.ProviderCore.Api
 
 				// ECB mode uses no IV, so passing the generated IV to CreateDecryptor has no
 				// effect.
-				aesEncryptAlg.Mode = CipherMode.ECB;
-				aesEncryptAlg.Key = aesKey;
+				aes.Mode = CipherMode.ECB;
+				aes.Key = aesKey;
 
-				ICryptoTransform decryptor = aesEncryptAlg.CreateDecryptor(
-											 aesEncryptAlg.Key,
-											 aesEncryptAlg.IV);
+				ICryptoTransform decryptor = aes.CreateDecryptor(
+											 aes.Key,
+											 aes.IV);
 				using (MemoryStream memoryStream = new MemoryStream(encryptedToken))
 				{
 					using (CryptoStream cryptoStream = new CryptoStream(memoryStream, decryptor, CryptoStreamMode.Read))

@@ -21,13 +21,11 @@ namespace MiroZa.ProviderCore.Api
 		internal static T Deserialize<T>(string xml)
 		{
 			var serializer = new XmlSerializer(typeof(T));
-			T result;
 			// DTDs are prohibited and no resolver is set, so response XML cannot pull in external
 			// entities.
 			var settings = new XmlReaderSettings { DtdProcessing = DtdProcessing.Prohibit, XmlResolver = null };
 			using (var reader = XmlReader.Create(new StringReader(xml), settings))
-				result = (T)serializer.Deserialize(reader);
-			return result; 
+				return (T)serializer.Deserialize(reader);
 		}
 	}
 }

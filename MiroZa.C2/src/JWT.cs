@@ -21,8 +21,8 @@ namespace MiroZa.C2
 
             this.Head = tokenSegments[0];
             string payload = tokenSegments[1].Replace('-', '+').Replace('_', '/');
-            string b = payload.PadRight(payload.Length + (4 - payload.Length % 4) % 4, '=');
-            this.Payload = JsonConvert.DeserializeObject<Dictionary<string, string>>(Encoding.UTF8.GetString(Convert.FromBase64String(b)));
+            string paddedPayload = payload.PadRight(payload.Length + (4 - payload.Length % 4) % 4, '=');
+            this.Payload = JsonConvert.DeserializeObject<Dictionary<string, string>>(Encoding.UTF8.GetString(Convert.FromBase64String(paddedPayload)));
 
             this.Signature = tokenSegments[2];
         }

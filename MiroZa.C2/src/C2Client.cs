@@ -160,8 +160,7 @@ namespace MiroZa.C2
 
             if (res.IsSuccess)
             {
-                VersionResponse r = await res.GetResponse<VersionResponse>();
-                return r;
+                return await res.GetResponse<VersionResponse>();
             }
 
             throw new RequestFailedException(res.StatusCode, await res.Response);

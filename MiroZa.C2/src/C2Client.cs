@@ -178,7 +178,7 @@ namespace MiroZa.C2
                 .Accept(new MediaTypeWithQualityHeaderValue("application/octet-stream"))
                 .Send(HttpCompletionOption.ResponseHeadersRead, null));
 
-            if (res is HttpFileResponse && ((HttpFileResponse)res).IsSuccess)
+            if (res is HttpFileResponse && res.IsSuccess)
             {
                 return new UpdateDownloader(new UpdateResponse() { 
                     FileStream = ((HttpFileResponse)res).FileStream 

@@ -7,7 +7,7 @@ namespace MiroZa.C2
 
     public class Validator : IValidator
     {
-        public int ValidationTimeout { get; private set; }
+        public int ValidationInterval { get; private set; }
         public C2Client Client { get; private set; }
         public Task ValidatorTask { get; private set; }
 
@@ -15,10 +15,10 @@ namespace MiroZa.C2
         private Action<Exception> _callback;
         private Task<Task> _validation;
 
-        public Validator(C2Client client, int validationTimeout, CancellationToken ct, Action<Exception> callback)
+        public Validator(C2Client client, int validationInterval, CancellationToken ct, Action<Exception> callback)
         {
             this.Client = client;
-            this.ValidationTimeout = validationTimeout;
+            this.ValidationInterval = validationInterval;
             this._cancellationToken = ct;
             this._callback = callback;
             this._validation = new Task<Task>(Validate);
@@ -34,7 +34,7 @@ namespace MiroZa.C2
         {
             while (!_cancellationToken.IsCancellationRequested)
             {
-                await Task.Delay(ValidationTimeout * 1000, _cancellationToken);
+                await Task.Delay(ValidationInterval * 1000, _cancellationToken);
                 try
                 {
                     await this.Client.ValidateToken(new TokenValidationRequest());

@@ -160,8 +160,7 @@ namespace MiroZa.C2
 
             if (res.IsSuccess)
             {
-                VersionResponse r = await res.GetResponse<VersionResponse>();
-                return r;
+                return await res.GetResponse<VersionResponse>();
             }
 
             throw new RequestFailedException(res.StatusCode, await res.Response);
@@ -179,7 +178,7 @@ namespace MiroZa.C2
                 .Accept(new MediaTypeWithQualityHeaderValue("application/octet-stream"))
                 .Send(HttpCompletionOption.ResponseHeadersRead, null));
 
-            if (res is HttpFileResponse && ((HttpFileResponse)res).IsSuccess)
+            if (res is HttpFileResponse && res.IsSuccess)
             {
                 return new UpdateDownloader(new UpdateResponse() { 
                     FileStream = ((HttpFileResponse)res).FileStream 

@@ -74,22 +74,22 @@ namespace Nav.Gov.Hu.OSA {
             if (obj.GetType() == typeof(ManageInvoiceRequest))
             {
                 var request = obj as ManageInvoiceRequest;
-                foreach (var x in request.invoiceOperations.invoiceOperation)
+                foreach (var operation in request.invoiceOperations.invoiceOperation)
                 {
-                    var base64invoice = Convert.ToBase64String(x.invoiceData);
+                    var base64invoice = Convert.ToBase64String(operation.invoiceData);
                     // Each operation contributes the hash of its operation name followed by its
                     // base64 data. Annulments add theirs likewise below; other request types add nothing.
-                    var tempString = $"{x.invoiceOperation}{base64invoice}";
+                    var tempString = $"{operation.invoiceOperation}{base64invoice}";
                     text += SHA_3_512(tempString);
                 }
             }
             else if (obj.GetType() == typeof(ManageAnnulmentRequest))
             {
                 var request = obj as ManageAnnulmentRequest;
-                foreach (var x in request.annulmentOperations)
+                foreach (var operation in request.annulmentOperations)
                 {
-                    var base64invoiceAnnulment = Convert.ToBase64String(x.invoiceAnnulment);
-                    var tempString = $"{x.annulmentOperation}{base64invoiceAnnulment}";
+                    var base64invoiceAnnulment = Convert.ToBase64String(operation.invoiceAnnulment);
+                    var tempString = $"{operation.annulmentOperation}{base64invoiceAnnulment}";
                     text += SHA_3_512(tempString);
                 }
             }

@@ -79,8 +79,7 @@ namespace Nav.Gov.Hu.OSA {
                     var base64invoice = Convert.ToBase64String(operation.invoiceData);
                     // Each operation contributes the hash of its operation name followed by its
                     // base64 data. Annulments add theirs likewise below; other request types add nothing.
-                    var tempString = $"{operation.invoiceOperation}{base64invoice}";
-                    text += SHA_3_512(tempString);
+                    text += SHA_3_512($"{operation.invoiceOperation}{base64invoice}");
                 }
             }
             else if (obj.GetType() == typeof(ManageAnnulmentRequest))
@@ -89,8 +88,7 @@ namespace Nav.Gov.Hu.OSA {
                 foreach (var operation in request.annulmentOperations)
                 {
                     var base64invoiceAnnulment = Convert.ToBase64String(operation.invoiceAnnulment);
-                    var tempString = $"{operation.annulmentOperation}{base64invoiceAnnulment}";
-                    text += SHA_3_512(tempString);
+                    text += SHA_3_512($"{operation.annulmentOperation}{base64invoiceAnnulment}");
                 }
             }
             return SHA_3_512(text);

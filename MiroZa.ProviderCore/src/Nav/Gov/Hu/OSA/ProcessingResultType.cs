@@ -131,19 +131,19 @@ namespace Nav.Gov.Hu.OSA {
                     {
                         return null;
                     }
-                    string output = Encoding.UTF8.GetString(originalRequest);
+                    string requestXml = Encoding.UTF8.GetString(originalRequest);
                     try
                     {
-                        originalInvoiceField = MiroZa.ProviderCore.Api.DeserializationHelper.Deserialize<InvoiceData>(output);
+                        originalInvoiceField = MiroZa.ProviderCore.Api.DeserializationHelper.Deserialize<InvoiceData>(requestXml);
                     }
                     catch (System.InvalidOperationException)
                     {
                         InvoiceData invoiceData = new InvoiceData();
                         var rx = new Regex(".*\\<invoiceNumber>(?<invoiceNumber>.+?)<\\/invoiceNumber>.*", RegexOptions.IgnoreCase);
-                        if(rx.IsMatch(output))
+                        if(rx.IsMatch(requestXml))
                         {
-                            var m = rx.Match(output);
-                            invoiceData.invoiceNumber = m.Groups["invoiceNumber"].Value;
+                            var match = rx.Match(requestXml);
+                            invoiceData.invoiceNumber = match.Groups["invoiceNumber"].Value;
                             this.originalInvoiceField = invoiceData;
                         }
 

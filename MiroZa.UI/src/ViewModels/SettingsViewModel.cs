@@ -270,9 +270,9 @@ namespace MiroZa.UI.ViewModels
         {
             var original_bytes = Encoding.UTF8.GetBytes(original);
             byte[] hashValue;
-            using (SHA512Managed hashString = new SHA512Managed())
+            using (SHA512Managed sha512 = new SHA512Managed())
             {
-                hashValue = hashString.ComputeHash(original_bytes);
+                hashValue = sha512.ComputeHash(original_bytes);
             }
 
             string hash = string.Join("", hashValue.Select(x => x.ToString("x2")));

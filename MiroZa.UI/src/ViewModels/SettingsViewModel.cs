@@ -142,8 +142,7 @@ namespace MiroZa.UI.ViewModels
         /// </summary>
         public async Task CheckTechUser()
         {
-            var password = TechnicalUserPassword;
-            var api = new ApiFacade(TechnicalUserIdentifier, password, TechnicalUserTaxNumber, TechnicalUserSignatureKey, TechnicalUserExchangeKey, RuntimeConfig.IsTest ? ApiMode.Test : ApiMode.Productive);
+            var api = new ApiFacade(TechnicalUserIdentifier, TechnicalUserPassword, TechnicalUserTaxNumber, TechnicalUserSignatureKey, TechnicalUserExchangeKey, RuntimeConfig.IsTest ? ApiMode.Test : ApiMode.Productive);
 
             try
             {

@@ -201,7 +201,7 @@ namespace MiroZa.UI.ViewModels
             else
             {
                 Properties.Settings.Default.TechUserId = TechnicalUserIdentifier;
-                Properties.Settings.Default.TechUserPassword = password; ;
+                Properties.Settings.Default.TechUserPassword = password;
                 Properties.Settings.Default.TechUserSignKey = TechnicalUserSignatureKey;
                 Properties.Settings.Default.TechUserExchangeKey = TechnicalUserExchangeKey;
             }

@@ -36,9 +36,7 @@ namespace MiroZa.UI.Models
             }
 
             // Newest issue date first.
-            results = results.OrderByDescending(x => x.IssueDate).ToList();
-
-            return results;
+            return results.OrderByDescending(x => x.IssueDate).ToList();
         }
 
 

@@ -15,7 +15,7 @@ namespace MiroZa.UI.Reporting
         DateTime dateFrom;
         DateTime dateTo;
 
-        public StatusReport(IEnumerable<Models.InvoiceStatus> statuses, DateTime dateFrom, DateTime dateTo) : base()
+        public StatusReport(IEnumerable<Models.InvoiceStatus> statuses, DateTime dateFrom, DateTime dateTo)
         {
             this.statuses = statuses;
             this.dateFrom = dateFrom;

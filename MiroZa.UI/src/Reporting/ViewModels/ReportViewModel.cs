@@ -6,7 +6,7 @@ namespace MiroZa.UI.Reporting.ViewModels
     {
         private IReport report;
 
-        public ReportViewModel(IReport report) : base()
+        public ReportViewModel(IReport report)
         {
             this.report = report;
         }

@@ -104,7 +104,7 @@ namespace MiroZa.UI.ViewModels
             }
         }
 
-        public System.Boolean RememberMe { get; set; }
+        public bool RememberMe { get; set; }
 
         #endregion
 

@@ -142,8 +142,7 @@ namespace MiroZa.UI.ViewModels
         /// </summary>
         public async Task CheckTechUser()
         {
-            var password = TechnicalUserPassword;
-            var api = new ApiFacade(TechnicalUserIdentifier, password, TechnicalUserTaxNumber, TechnicalUserSignatureKey, TechnicalUserExchangeKey, RuntimeConfig.IsTest ? ApiMode.Test : ApiMode.Productive);
+            var api = new ApiFacade(TechnicalUserIdentifier, TechnicalUserPassword, TechnicalUserTaxNumber, TechnicalUserSignatureKey, TechnicalUserExchangeKey, RuntimeConfig.IsTest ? ApiMode.Test : ApiMode.Productive);
 
             try
             {
@@ -202,7 +201,7 @@ namespace MiroZa.UI.ViewModels
             else
             {
                 Properties.Settings.Default.TechUserId = TechnicalUserIdentifier;
-                Properties.Settings.Default.TechUserPassword = password; ;
+                Properties.Settings.Default.TechUserPassword = password;
                 Properties.Settings.Default.TechUserSignKey = TechnicalUserSignatureKey;
                 Properties.Settings.Default.TechUserExchangeKey = TechnicalUserExchangeKey;
             }
@@ -270,9 +269,9 @@ namespace MiroZa.UI.ViewModels
         {
             var original_bytes = Encoding.UTF8.GetBytes(original);
             byte[] hashValue;
-            using (SHA512Managed hashString = new SHA512Managed())
+            using (SHA512Managed sha512 = new SHA512Managed())
             {
-                hashValue = hashString.ComputeHash(original_bytes);
+                hashValue = sha512.ComputeHash(original_bytes);
             }
 
             string hash = string.Join("", hashValue.Select(x => x.ToString("x2")));
